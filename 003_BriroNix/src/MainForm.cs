@@ -20,7 +20,7 @@ namespace BriroNix
 		/// Turns the current time into a file-name stem by replacing dots, spaces and colons, which
 		/// are not allowed or not wanted in file names; the log files below share this stem.
 		/// </summary>
-		private static readonly string StartupTimePath = DateTime.Now.ToString().Replace('.', '-').Replace(' ', '_').Replace(':', '-');
+		private static readonly string StartupTimePath = DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture).Replace('.', '-').Replace(' ', '_').Replace(':', '-');
 
 		private static readonly string DevicesDirectory = Path.Combine(System.Windows.Forms.Application.StartupPath, "Devices");
 
