@@ -10,10 +10,11 @@ namespace Tests
     internal sealed class StandIn : IDisposable
     {
         private readonly Process _process;
+        private readonly string _settings;
 
         public StandIn(string settingsJson)
         {
-            string settings = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".json");
+            string settings = _settings = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".json");
             File.WriteAllText(settings, settingsJson);
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe");
             _process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" \"" + settings + "\"")
@@ -39,6 +40,7 @@ namespace Tests
             }
             _process.WaitForExit();
             _process.Dispose();
+            File.Delete(_settings);
         }
     }
 }

@@ -8,7 +8,9 @@
 
 #define _GNU_SOURCE
 #include <dlfcn.h>
+#include <errno.h>
 #include <stdarg.h>
+#include <string.h>
 #include <sys/ioctl.h>
 #include <termios.h>
 #include <unistd.h>
@@ -36,4 +38,23 @@ __attribute__((visibility("default"))) int ioctl(int fd, unsigned long request, 
     case TIOCMBIC: lines[fd] &= ~*arg; return 0;
     default: return result;
     }
+}
+
+/* A pty keeps no parity bit: the kernel clears PARENB, and glibc's tcsetattr then reports EINVAL
+   (e.g. when SerialPort opens the pty again with even parity). On a pty everything else applied
+   counts as done. */
+__attribute__((visibility("default"))) int tcsetattr(int fd, int action, const struct termios *t)
+{
+    static int (*real)(int, int, const struct termios *);
+    struct termios now;
+    char name[64];
+    int result;
+
+    if (!real) real = (int (*)(int, int, const struct termios *))dlsym(RTLD_NEXT, "tcsetattr");
+    result = real(fd, action, t);
+    if (result == 0 || errno != EINVAL || !(t->c_cflag & PARENB)) return result;
+    if (ttyname_r(fd, name, sizeof name) != 0 || strncmp(name, "/dev/pts/", 9) != 0) return result;
+    if (tcgetattr(fd, &now) != 0 || (now.c_cflag | PARENB | PARODD) != (t->c_cflag | PARENB | PARODD)) return result;
+    errno = 0;
+    return 0;
 }

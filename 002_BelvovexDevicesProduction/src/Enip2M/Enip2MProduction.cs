@@ -1,6 +1,6 @@
 using System;
-using Es.Common;
-using Es.Common.Extensions;
+using Belvovex.Common;
+using Belvovex.Common.Extensions;
 using Belvovex.Devices.Common.Protocols.Modbus;
 using Belvovex.Devices.Enip2M;
 
@@ -141,7 +141,7 @@ namespace Belvovex.Devices.Production.Enip2M
 
         public MacAddress ReadMacAddress()
         {
-            return new MacAddress(ReadSpecialRegisters(MacAddressRegister, 3));
+            return new MacAddress(ReadSpecialRegisters(MacAddressRegister, 3).Flip());
         }
 
         public void WriteMacAddress(MacAddress macAddress)

@@ -1,7 +1,7 @@
 using System;
-using Es.Common;
-using Es.Common.Configurations;
-using Es.Common.Selectors;
+using Belvovex.Common;
+using Belvovex.Devices.Configuration;
+using Belvovex.Common.Selectors;
 using Belvovex.Devices.Common;
 using Belvovex.Devices.Enip2M;
 

@@ -28,7 +28,7 @@ namespace Belvovex.Devices.Production.Enip3
 			byte[] serialBytes = BitConverter.GetBytes(settings.SerialNumber);
 
 			// MAC and serial bytes are written register by register, in that order.
-			WriteRegistersOneByOne(1, macBytes);
+			WriteRegistersOneByOne(3, macBytes);
 			WriteRegistersOneByOne(0x14, serialBytes);
 		}
 	}

@@ -67,7 +67,7 @@ namespace Belvovex.Devices.Production.Enmv
         public MacAddress ReadMacAddress()
         {
             // The MAC address is read from three registers starting at MacAddressRegister.
-            return new MacAddress(ReadSpecialRegisters(MacAddressRegister, 3));
+            return new MacAddress(ReadSpecialRegisters(MacAddressRegister, 3).Flip());
         }
 
         public void WriteMacAddress(MacAddress macAddress)

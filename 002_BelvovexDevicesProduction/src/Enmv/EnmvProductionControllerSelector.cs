@@ -1,7 +1,6 @@
 using System;
 using Belvovex.Common;
 using Belvovex.Common.Selectors;
-using Belvovex.Common.Xml;
 using Belvovex.Devices.Common;
 using Belvovex.Devices.Configuration.Controls;
 using Belvovex.Devices.Enmv;

@@ -1,6 +1,5 @@
 namespace Belvovex.Devices.Production.Enmv3
 {
-    using Belvovex.Common.Logging;
     using Belvovex.Devices.Common;
     using Belvovex.Devices.Common.Protocols.Iec101;
     using Belvovex.Devices.Configuration.Controls;

@@ -1,7 +1,6 @@
 namespace Belvovex.Devices.Production.Enmv3
 {
     using System;
-    using Belvovex.Common.Logging;
     using Belvovex.Devices.Common.Protocols.Iec101;
     using Belvovex.Devices.Enmv3;
 

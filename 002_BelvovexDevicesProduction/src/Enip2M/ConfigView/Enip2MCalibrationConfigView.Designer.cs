@@ -365,8 +365,13 @@ namespace Belvovex.Devices.Production.Enip2M.ConfigView
             this.fNumericUpDown.CausesValidation = false;
             this.fNumericUpDown.DataBindings.Add(new System.Windows.Forms.Binding("Value", this.bindingSource, "Freq", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.fNumericUpDown.Location = new System.Drawing.Point(47, 202);
+            this.fNumericUpDown.Minimum = new decimal(new int[] {
+            32768,
+            0,
+            0,
+            -2147483648});
             this.fNumericUpDown.Maximum = new decimal(new int[] {
-            65535,
+            32767,
             0,
             0,
             0});

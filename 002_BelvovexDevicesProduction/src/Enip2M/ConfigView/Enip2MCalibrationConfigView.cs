@@ -1,4 +1,4 @@
-using Es.Common.Extensions;
+using Belvovex.Common.Extensions;
 using Belvovex.Devices.Configuration.Controls;
 
 namespace Belvovex.Devices.Production.Enip2M.ConfigView

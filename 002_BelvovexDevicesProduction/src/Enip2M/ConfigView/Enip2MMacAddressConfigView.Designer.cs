@@ -4,11 +4,7 @@ using System.Windows.Forms;
 using Belvovex.Common;
 using Belvovex.Common.Extensions;
 using Belvovex.Devices.Configuration.Controls;
-using Belvovex.Devices.Controls;
-using Belvovex.Devices.Controls.ViewStates;
 using Belvovex.Devices.Enip2M;
-using Belvovex.Devices.Enip2M.Configuration;
-using Belvovex.Devices.Enip2M.Configuration.Bindings;
 
 namespace Belvovex.Devices.Production.Enip2M.ConfigView
 {

@@ -4,7 +4,6 @@ using Belvovex.Devices.Configuration.Controls;
 namespace Belvovex.Devices.Production.Enip2M.ConfigView
 {
     using Belvovex.Devices.Enip2M;
-    using Belvovex.Devices.Enip2M.Configuration;
     public partial class Enip2MProductionConfigView : ConfigNodeEditor
     {
         public Enip2MProductionConfigView()
