@@ -52,8 +52,6 @@ namespace Belvovex.Devices.Production
 
             var validator = new Enip2MPersistentConfigurationValidator();
 
-            // For ENMV-3 the validator throws instead of returning a failed result, so a stored
-            // section with a null WriteOnce or MacAddress raises here rather than being skipped.
             if (validator.Validate(value).Passed)
             {
                 _enip2MSelector.Configuration = value;
@@ -147,11 +145,26 @@ namespace Belvovex.Devices.Production
             // others. A null value itself is not checked here.
             set
             {
-                SetConfiguration(value.Enip2M);
-                SetConfiguration(value.Enip3);
-                SetConfiguration(value.Enmv3);
-                SetConfiguration(value.Pdc);
-                SetConfiguration(value.Enmv);
+                Restore(() => SetConfiguration(value.Enip2M));
+                Restore(() => SetConfiguration(value.Enip3));
+                Restore(() => SetConfiguration(value.Enmv3));
+                Restore(() => SetConfiguration(value.Pdc));
+                Restore(() => SetConfiguration(value.Enmv));
+            }
+        }
+
+        /// <summary>
+        /// The validators throw ConfigurationException for a bad section; it is skipped here, so
+        /// the section keeps its defaults and the sections after it are still restored.
+        /// </summary>
+        private static void Restore(System.Action setConfiguration)
+        {
+            try
+            {
+                setConfiguration();
+            }
+            catch (ConfigurationException)
+            {
             }
         }
     }
