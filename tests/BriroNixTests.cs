@@ -146,7 +146,7 @@ namespace Tests
         }
 
         /// <summary>Opens the main window on an STA thread of its own, runs the check, closes the window.</summary>
-        private static void WithWindow(Action<MainForm> check)
+        internal static void WithWindow(Action<MainForm> check)
         {
             Exception error = null;
             var thread = new Thread(() =>
@@ -190,12 +190,12 @@ namespace Tests
             return found;
         }
 
-        private static T Field<T>(object owner, string name)
+        internal static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        private static void Invoke(object target, string method, EventArgs e)
+        internal static void Invoke(object target, string method, EventArgs e)
         {
             target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null)
                 .Invoke(target, new object[] { e });

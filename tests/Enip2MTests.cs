@@ -25,7 +25,7 @@ namespace Tests
             {
                 var writer = new Enip2MProductionControllerSelector();
                 DeviceController controller = standIn.Leaf(writer, ModbusStandIn.Enip2M, "Модификация", transport);
-                standIn.Run<ReadConfigurationCommand>(controller);
+                StandIn.Run<ReadConfigurationCommand>(controller);
                 var node = (Enip2MProductionConfigNode)controller.ConfigNode;
                 Assert.Equal(Enip2MRatedVoltage.V220, node.RatedVoltage);
                 Assert.Equal("ЭНИП-2-45/220-220-A3E4-11", node.FullName);
@@ -34,10 +34,10 @@ namespace Tests
                 node.RatedCurrent = Enip2MRatedCurrent.A1;
                 node.PowerType = Enip2MPowerType.Dc24;
                 node.DeviceType = Enip2MDeviceType.A2E0;
-                standIn.Run<WriteConfigurationCommand>(controller);
+                StandIn.Run<WriteConfigurationCommand>(controller);
 
                 DeviceController reader = standIn.Leaf(new Enip2MProductionControllerSelector(), ModbusStandIn.Enip2M, "Модификация", transport);
-                DeviceDescription description = standIn.Run<ReadConfigurationCommand>(reader);
+                DeviceDescription description = StandIn.Run<ReadConfigurationCommand>(reader);
                 Assert.Contains(description, d => d.Key == "Условное обозначение" && d.Value == "ЭНИП-2-41/380-24-A2E0-11");
                 Assert.Equal("ЭНИП-2-41/380-24-A2E0-11", ((Enip2MProductionConfigNode)reader.ConfigNode).FullName);
             }
@@ -51,15 +51,15 @@ namespace Tests
             using (var standIn = new ModbusStandIn())
             {
                 DeviceController controller = standIn.Leaf(new Enip2MProductionControllerSelector(), ModbusStandIn.Enip2M, "MAC-адрес", transport);
-                standIn.Run<ReadConfigurationCommand>(controller);
+                StandIn.Run<ReadConfigurationCommand>(controller);
                 var node = (Enip2MMacAddressConfigNode)controller.ConfigNode;
                 Assert.Equal("00-1A-2B-3C-4D-5E", node.MacAddress.ToString());
 
                 node.MacAddress = MacAddress.Parse("02-00-5E-10-20-30");
-                standIn.Run<WriteConfigurationCommand>(controller);
+                StandIn.Run<WriteConfigurationCommand>(controller);
 
                 DeviceController reader = standIn.Leaf(new Enip2MProductionControllerSelector(), ModbusStandIn.Enip2M, "MAC-адрес", transport);
-                standIn.Run<ReadConfigurationCommand>(reader);
+                StandIn.Run<ReadConfigurationCommand>(reader);
                 Assert.Equal("02-00-5E-10-20-30", ((Enip2MMacAddressConfigNode)reader.ConfigNode).MacAddress.ToString());
             }
         }
@@ -76,7 +76,7 @@ namespace Tests
             {
                 string device = kp ? ModbusStandIn.Enip2MKp : ModbusStandIn.Enip2M;
                 DeviceController controller = standIn.Leaf(new Enip2MProductionControllerSelector(), device, "Калибр. коэффициенты", transport);
-                standIn.Run<ReadConfigurationCommand>(controller);
+                StandIn.Run<ReadConfigurationCommand>(controller);
                 var node = (Enip2MCalibrationConfigNode)controller.ConfigNode;
                 Assert.Equal(kp, node.KP);
                 Assert.Equal(0x8100, node.Calibration.Ua);
@@ -87,10 +87,10 @@ namespace Tests
                     Ua = 0x8011, Ub = 0x8012, Uc = 0x8013, Ia1 = 0x7F01, Ib1 = 0x7F02, Ic1 = 0x7F03,
                     Ia2 = 0x7E01, Ib2 = 0x7E02, Ic2 = 0x7E03, Freq = -5, UL1 = 0x8021, UL2 = 0x8022, UL3 = 0x8023
                 };
-                standIn.Run<WriteConfigurationCommand>(controller);
+                StandIn.Run<WriteConfigurationCommand>(controller);
 
                 DeviceController reader = standIn.Leaf(new Enip2MProductionControllerSelector(), device, "Калибр. коэффициенты", transport);
-                standIn.Run<ReadConfigurationCommand>(reader);
+                StandIn.Run<ReadConfigurationCommand>(reader);
                 Enip2MCalibration read = ((Enip2MCalibrationConfigNode)reader.ConfigNode).Calibration;
                 Assert.Equal(new ushort[] { 0x8011, 0x8012, 0x8013, 0x7F01, 0x7F02, 0x7F03, 0x7E01, 0x7E02, 0x7E03 },
                     new[] { read.Ua, read.Ub, read.Uc, read.Ia1, read.Ib1, read.Ic1, read.Ia2, read.Ib2, read.Ic2 });
@@ -180,25 +180,6 @@ namespace Tests
             }
             Set(connection, "Password", Password);
             return controller;
-        }
-
-        /// <summary>One host command: SetConnection, Connect, ReadDescription, the command, Disconnect.</summary>
-        public DeviceDescription Run<TCommand>(DeviceController controller) where TCommand : ApplicationCommand
-        {
-            var monitor = new Monitor();
-            controller.SetConnection();
-            Assert.NotEmpty(controller.GetConnectionDescription());
-            controller.Connect(monitor);
-            try
-            {
-                DeviceDescription description = controller.ReadDescription(monitor);
-                controller.ApplicationCommands.OfType<TCommand>().Single().Run(controller, monitor);
-                return description;
-            }
-            finally
-            {
-                controller.Disconnect();
-            }
         }
 
         public void Dispose()

@@ -29,11 +29,11 @@ namespace Tests
                 ((Enip3ServiceConnectionSelector)controller.ConnectionSelector).PortName = link;
                 controller.Configuration = new Enip3ServiceConfiguration { IPAddress = "127.0.10.20", SubnetMask = "255.255.0.0", Gateway = "127.0.0.1", AsduAddress = 9 };
                 controller.Settings = new Enip3ProductionConfiguration { SerialNumber = 0x01020304, MacAddress = MacAddress.Parse("02-AB-CD-EF-01-23") };
-                Run<WriteConfigurationCommand>(controller);
+                StandIn.Run<WriteConfigurationCommand>(controller);
                 controller.Configuration = null;
                 controller.Settings = null;
 
-                DeviceDescription description = Run<ReadConfigurationCommand>(controller);
+                DeviceDescription description = StandIn.Run<ReadConfigurationCommand>(controller);
 
                 Assert.Equal(new object[] { "127.0.10.20", "255.255.0.0", "127.0.0.1", (ushort)9 },
                     new object[] { controller.Configuration.IPAddress, controller.Configuration.SubnetMask, controller.Configuration.Gateway, controller.Configuration.AsduAddress });
@@ -50,10 +50,10 @@ namespace Tests
             {
                 var controller = new Enip3SettingsController(Selector());
                 controller.Settings = new Enip3ProductionConfiguration { SerialNumber = 4242, MacAddress = MacAddress.Parse("02-00-00-AA-BB-CC") };
-                Run<WriteConfigurationCommand>(controller);
+                StandIn.Run<WriteConfigurationCommand>(controller);
                 controller.Settings = null;
 
-                DeviceDescription description = Run<ReadConfigurationCommand>(controller);
+                DeviceDescription description = StandIn.Run<ReadConfigurationCommand>(controller);
 
                 Assert.Equal(4242u, controller.Settings.SerialNumber);
                 Assert.Equal("02-00-00-AA-BB-CC", controller.Settings.MacAddress.ToString());
@@ -68,13 +68,13 @@ namespace Tests
             {
                 var amplitude = new Enip3AmplitudeCalibrationController(Selector());
                 amplitude.Calibration = Calibration(11000, 11001, 11002, 9000, 9001, 9002);
-                Run<WriteConfigurationCommand>(amplitude);
+                StandIn.Run<WriteConfigurationCommand>(amplitude);
                 var phase = new Enip3PhaseCalibrationController(Selector());
                 phase.Calibration = Calibration(1000, 1001, 1002, 2000, 2001, 0);
-                Run<WriteConfigurationCommand>(phase);
+                StandIn.Run<WriteConfigurationCommand>(phase);
 
-                Run<ReadConfigurationCommand>(amplitude);
-                Run<ReadConfigurationCommand>(phase);
+                StandIn.Run<ReadConfigurationCommand>(amplitude);
+                StandIn.Run<ReadConfigurationCommand>(phase);
 
                 Assert.Equal(new ushort[] { 11000, 11001, 11002, 9000, 9001, 9002 }, Values(amplitude.Calibration));
                 // Phase coefficients go out one lower and are read back as stored; 0 wraps to 65535.
@@ -93,7 +93,7 @@ namespace Tests
                 amplitude.ReadDescription(new Monitor());
                 var settings = new Enip3SettingsController(Selector());
                 settings.Settings = new Enip3ProductionConfiguration { SerialNumber = 30003, MacAddress = new MacAddress() };
-                Run<WriteConfigurationCommand>(settings);
+                StandIn.Run<WriteConfigurationCommand>(settings);
 
                 // The secret is keyed by the serial number identified before the change: the PMU
                 // refuses with a negative activation confirmation instead of a termination.
@@ -115,24 +115,6 @@ namespace Tests
         private static ushort[] Values(Enip3Calibration c)
         {
             return new[] { c.Ua, c.Ub, c.Uc, c.Ia, c.Ib, c.Ic };
-        }
-
-        /// <summary>One host command: set up, connect, identify, run the controller's command, disconnect.</summary>
-        internal static DeviceDescription Run<TCommand>(DeviceController controller) where TCommand : ApplicationCommand
-        {
-            var monitor = new Monitor();
-            controller.SetConnection();
-            controller.Connect(monitor);
-            try
-            {
-                DeviceDescription description = controller.ReadDescription(monitor);
-                controller.ApplicationCommands.OfType<TCommand>().Single().Run(controller, monitor);
-                return description;
-            }
-            finally
-            {
-                controller.Disconnect();
-            }
         }
     }
 }

@@ -24,10 +24,10 @@ namespace Tests
             {
                 var controller = new Enmv3SettingsController(Selector("enmv-pass"));
                 controller.Settings = new Enmv3ProductionConfiguration { SerialNumber = 5005, MacAddress = MacAddress.Parse("02-11-22-33-44-55") };
-                Enip3Tests.Run<WriteConfigurationCommand>(controller);
+                StandIn.Run<WriteConfigurationCommand>(controller);
                 controller.Settings = null;
 
-                DeviceDescription description = Enip3Tests.Run<ReadConfigurationCommand>(controller);
+                DeviceDescription description = StandIn.Run<ReadConfigurationCommand>(controller);
 
                 Assert.Equal(5005u, controller.Settings.SerialNumber);
                 Assert.Equal("02-11-22-33-44-55", controller.Settings.MacAddress.ToString());
@@ -42,7 +42,7 @@ namespace Tests
             {
                 var controller = new Enmv3CalibrationController(Selector("enmv-pass"));
                 Enmv3CalibrationConfigViewModel model = ((Enmv3CalibrationConfigNode)controller.ConfigNode).ViewModel;
-                Enip3Tests.Run<ReadConfigurationCommand>(controller);
+                StandIn.Run<ReadConfigurationCommand>(controller);
                 Assert.Equal(10000, model.Coefficient1);
                 Assert.InRange(model.Value1, 11.8, 12.2);
 
@@ -52,9 +52,9 @@ namespace Tests
                 ushort expected = (ushort)Math.Round(10000 * 12.5 / Math.Round(model.Value1, 5));
                 Assert.Equal(expected, model.CoefficientToWrite1);
                 model.ShouldWriteCoefficient2 = false;
-                Enip3Tests.Run<WriteConfigurationCommand>(controller);
+                StandIn.Run<WriteConfigurationCommand>(controller);
 
-                Enip3Tests.Run<ReadConfigurationCommand>(controller);
+                StandIn.Run<ReadConfigurationCommand>(controller);
                 Assert.Equal(expected, model.Coefficient1);
                 Assert.Equal(8000, model.Coefficient2);
                 Assert.InRange(model.Value1, 12.5 * 0.98, 12.5 * 1.02);

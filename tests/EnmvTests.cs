@@ -16,16 +16,16 @@ namespace Tests
             using (var standIn = new ModbusStandIn())
             {
                 DeviceController controller = standIn.Leaf(new EnmvProductionControllerSelector(), ModbusStandIn.Enmv, transport);
-                DeviceDescription description = standIn.Run<ReadConfigurationCommand>(controller);
+                DeviceDescription description = StandIn.Run<ReadConfigurationCommand>(controller);
                 Assert.Contains(description, d => d.Key == "Модель" && d.Value == "ЭНМВ-1");
                 var node = (EnmvMacAddressConfigNode)controller.ConfigNode;
                 Assert.Equal("00-1A-2B-00-00-03", node.MacAddress.ToString());
 
                 node.MacAddress = MacAddress.Parse("02-00-5E-00-00-33");
-                standIn.Run<WriteConfigurationCommand>(controller);
+                StandIn.Run<WriteConfigurationCommand>(controller);
 
                 DeviceController reader = standIn.Leaf(new EnmvProductionControllerSelector(), ModbusStandIn.Enmv, transport);
-                standIn.Run<ReadConfigurationCommand>(reader);
+                StandIn.Run<ReadConfigurationCommand>(reader);
                 Assert.Equal("02-00-5E-00-00-33", ((EnmvMacAddressConfigNode)reader.ConfigNode).MacAddress.ToString());
             }
         }

@@ -20,7 +20,7 @@ namespace Tests
             using (new StandIn(Settings))
             using (var controller = Controller("pdc-secret"))
             {
-                DeviceDescription description = Run<ReadConfigurationCommand>(controller);
+                DeviceDescription description = StandIn.Run<ReadConfigurationCommand>(controller);
 
                 Assert.Contains(description, d => d.Key == "Серийный номер" && d.Value == "4001");
                 Assert.Equal(4001, controller.Configuration.serial_no);
@@ -36,9 +36,9 @@ namespace Tests
             using (var reader = Controller("pdc-secret"))
             {
                 writer.Configuration = new PdcProductionDetails { serial_no = 123456, platform_type = Platform.DEV };
-                Run<WriteConfigurationCommand>(writer);
+                StandIn.Run<WriteConfigurationCommand>(writer);
 
-                Run<ReadConfigurationCommand>(reader);
+                StandIn.Run<ReadConfigurationCommand>(reader);
 
                 Assert.Equal(123456, reader.Configuration.serial_no);
                 Assert.Equal(Platform.DEV, reader.Configuration.platform_type);
@@ -67,22 +67,5 @@ namespace Tests
             return controller;
         }
 
-        /// <summary>One host command: connect, identify, run the controller's command, disconnect.</summary>
-        private static DeviceDescription Run<TCommand>(DeviceController controller) where TCommand : ApplicationCommand
-        {
-            var monitor = new Monitor();
-            controller.SetConnection();
-            controller.Connect(monitor);
-            try
-            {
-                DeviceDescription description = controller.ReadDescription(monitor);
-                controller.ApplicationCommands.OfType<TCommand>().Single().Run(controller, monitor);
-                return description;
-            }
-            finally
-            {
-                controller.Disconnect();
-            }
-        }
     }
 }

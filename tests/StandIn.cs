@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using Belvovex.Devices.Common;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -29,6 +31,24 @@ namespace Tests
                 {
                     throw new InvalidOperationException("DeviceStandIn ended before it was ready");
                 }
+            }
+        }
+
+        /// <summary>One host command: SetConnection, Connect, ReadDescription, the command, Disconnect.</summary>
+        internal static DeviceDescription Run<TCommand>(DeviceController controller) where TCommand : ApplicationCommand
+        {
+            var monitor = new Monitor();
+            controller.SetConnection();
+            controller.Connect(monitor);
+            try
+            {
+                DeviceDescription description = controller.ReadDescription(monitor);
+                controller.ApplicationCommands.OfType<TCommand>().Single().Run(controller, monitor);
+                return description;
+            }
+            finally
+            {
+                controller.Disconnect();
             }
         }
 

@@ -154,8 +154,9 @@ namespace Belvovex.Devices.Production
         }
 
         /// <summary>
-        /// The validators throw ConfigurationException for a bad section; it is skipped here, so
-        /// the section keeps its defaults and the sections after it are still restored.
+        /// The validators throw ConfigurationException for a bad section, MacAddress.Parse a
+        /// FormatException for a bad stored MAC; it is skipped here, so the section keeps its
+        /// defaults and the sections after it are still restored.
         /// </summary>
         private static void Restore(System.Action setConfiguration)
         {
@@ -163,7 +164,7 @@ namespace Belvovex.Devices.Production
             {
                 setConfiguration();
             }
-            catch (ConfigurationException)
+            catch (System.Exception e) when (e is ConfigurationException || e is System.FormatException)
             {
             }
         }

@@ -63,9 +63,32 @@ namespace Belvovex.Devices.Configuration.Controls
                 _editor.Dock = DockStyle.Fill;
                 Controls.Add(_editor);
                 _editor.BringToFront();
+                EnableFormatting(_editor);
                 _editor.SetConfigNode(node);
             }
             ResumeLayout(true);
+        }
+
+        /// <summary>
+        /// The views' designers create their bindings with formattingEnabled true, which Mono's
+        /// Binding constructor drops: an entry that does not parse (a half-typed MAC address) then
+        /// throws out of the message loop instead of being refused by the binding. Mono's formatting
+        /// also lacks the bool/CheckState conversion of .NET's, so a check box bound to a bool
+        /// gets it here.
+        /// </summary>
+        private static void EnableFormatting(Control control)
+        {
+            foreach (Binding binding in control.DataBindings)
+            {
+                binding.FormattingEnabled = true;
+                if (binding.PropertyName == "CheckState")
+                {
+                    binding.Format += (s, e) => { if (e.Value is bool) e.Value = (bool)e.Value ? CheckState.Checked : CheckState.Unchecked; };
+                    binding.Parse += (s, e) => { if (e.Value is CheckState && e.DesiredType == typeof(bool)) e.Value = (CheckState)e.Value != CheckState.Unchecked; };
+                }
+            }
+            foreach (Control child in control.Controls)
+                EnableFormatting(child);
         }
 
         public void ResetView()

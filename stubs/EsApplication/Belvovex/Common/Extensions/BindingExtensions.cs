@@ -21,7 +21,19 @@ namespace Belvovex.Common.Extensions
             if (source.Count == 1 && ReferenceEquals(source[0], item))
                 source.ResetBindings(false);
             else
+            {
                 source.DataSource = item;
+
+                // Mono's binding source does not pass the item's PropertyChanged on to the bound
+                // controls (a recomputed value would show only after the next reset).
+                var notifying = item as INotifyPropertyChanged;
+                if (notifying != null)
+                {
+                    PropertyChangedEventHandler handler = (s, e) => source.ResetBindings(false);
+                    notifying.PropertyChanged += handler;
+                    source.Disposed += (s, e) => notifying.PropertyChanged -= handler;
+                }
+            }
         }
 
         /// <summary>
