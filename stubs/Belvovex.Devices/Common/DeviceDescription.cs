@@ -47,10 +47,6 @@ namespace Belvovex.Devices.Common
     /// <summary>One line of a device description.</summary>
     public class DeviceDescriptor
     {
-        public DeviceDescriptor()
-        {
-        }
-
         public DeviceDescriptor(string key, string value)
         {
             Key = key;
