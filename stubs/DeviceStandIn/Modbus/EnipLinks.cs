@@ -100,7 +100,8 @@ namespace DeviceStandIn.Modbus
     /// <summary>
     /// The listener of the Win32 stand-in's virtual HID devices (127.0.0.1, the port that
     /// WIN32STANDIN_HID_PORT names for the program): "LIST" gets one line per device
-    /// "265E PPPP RRRR product"; "OPEN PPPP" gets "OK" (or "NO" when unknown or already open)
+    /// "265E PPPP RRRR product"; "OPEN PPPP" gets "OK" (or "NO" when unknown; like a HID device on
+    /// Windows it may be opened more than once, the host's mutex keeps programs apart)
     /// and then 64-byte reports. Out reports (id 0x01) carry RTU frames as EnipTest frames them
     /// (counter in byte 1, length in bytes 2-3 of the first, data from byte 4, then from byte 2);
     /// replies go back the same way with id 0x02. 01 FF 01 asks the serial number, 01 FF 02 the
@@ -115,18 +116,17 @@ namespace DeviceStandIn.Modbus
         {
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
-            var open = new HashSet<EnipDevice>();
             new Thread(() =>
             {
                 while (true)
                 {
                     TcpClient client = listener.AcceptTcpClient();
-                    new Thread(() => Serve(client, devices, open)) { IsBackground = true }.Start();
+                    new Thread(() => Serve(client, devices)) { IsBackground = true }.Start();
                 }
             }) { IsBackground = true }.Start();
         }
 
-        private static void Serve(TcpClient client, IList<EnipDevice> devices, HashSet<EnipDevice> open)
+        private static void Serve(TcpClient client, IList<EnipDevice> devices)
         {
             using (client)
             {
@@ -147,12 +147,6 @@ namespace DeviceStandIn.Modbus
                     return;
 
                 EnipDevice device = devices.FirstOrDefault(d => d.UsbProductId.ToString("X4") == command.Substring(5).Trim().ToUpperInvariant());
-                lock (open)
-                {
-                    if (device != null && !open.Add(device))
-                        device = null;
-                }
-
                 byte[] answer = Encoding.ASCII.GetBytes(device != null ? "OK\n" : "NO\n");
                 stream.Write(answer, 0, answer.Length);
                 if (device == null)
@@ -168,8 +162,6 @@ namespace DeviceStandIn.Modbus
                 }
                 finally
                 {
-                    lock (open)
-                        open.Remove(device);
                     StandInLog.Write("USB {0} closed", device.Name);
                 }
             }
