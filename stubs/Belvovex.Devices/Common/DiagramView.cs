@@ -2,19 +2,16 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace Belvovex.Devices.Common
 {
     /// <summary>
-    /// Draws a polar grid and the vectors of a Display, scaled to the longest one. Angle 0 points
-    /// along BaseAngle (degrees, counter-clockwise from the right); InvertAngles turns positive
-    /// angles clockwise.
+    /// Draws the polar grid of a Display's diagram. Angle 0 points along BaseAngle (degrees,
+    /// counter-clockwise from the right); InvertAngles turns positive angles clockwise.
     /// </summary>
     public class DiagramView : Control
     {
-        private Display _display;
         private int _updating;
 
         public DiagramView()
@@ -32,7 +29,6 @@ namespace Belvovex.Devices.Common
 
         public void SetDisplay(Display display)
         {
-            _display = display;
             Invalidate();
         }
 
@@ -69,26 +65,6 @@ namespace Belvovex.Devices.Common
                 }
                 for (int angle = 0; angle < 360; angle += 30)
                     g.DrawLine(pen, center, ToPoint(center, radius, angle));
-            }
-
-            var vectors = _display != null ? _display.Vectors : null;
-            if (vectors == null || vectors.Count == 0)
-                return;
-
-            double max = vectors.Max(v => Math.Abs(v.Magnitude));
-            if (max <= 0)
-                max = 1;
-
-            using (var brush = new SolidBrush(ForeColor))
-            {
-                foreach (var vector in vectors)
-                {
-                    float length = (float)(radius * Math.Abs(vector.Magnitude) / max);
-                    var end = ToPoint(center, length, vector.Angle);
-                    using (var pen = new Pen(vector.Color, 2) { CustomEndCap = new AdjustableArrowCap(4, 5) })
-                        g.DrawLine(pen, center, end);
-                    g.DrawString(vector.Name, Font, brush, end);
-                }
             }
         }
 

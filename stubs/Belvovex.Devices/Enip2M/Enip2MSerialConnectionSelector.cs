@@ -1,5 +1,4 @@
 // Stand-in for the maker's device library (Belvovex.Devices.dll): connection settings of an ENIP-2 (2012) on RS-485.
-using System.Collections.Generic;
 using System.ComponentModel;
 using Belvovex.Common.Selectors;
 
@@ -29,13 +28,5 @@ namespace Belvovex.Devices.Enip2M
 
         [DisplayName("Порт через TCP")]
         public bool UsesTcpConnection { get; set; }
-
-        public override IList<object> GetChoices(string settingName)
-        {
-            if (settingName == "BaudRate")
-                return new List<object> { 9600, 19200, 38400, 57600, 115200 };
-
-            return base.GetChoices(settingName);
-        }
     }
 }

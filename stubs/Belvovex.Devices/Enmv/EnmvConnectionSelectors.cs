@@ -64,13 +64,5 @@ namespace Belvovex.Devices.Enmv
         [DisplayName("Пароль")]
         [PasswordPropertyText(true)]
         public string Password { get; set; }
-
-        public override IList<object> GetChoices(string settingName)
-        {
-            if (settingName == "BaudRate")
-                return new List<object> { 9600, 19200, 38400, 57600, 115200 };
-
-            return base.GetChoices(settingName);
-        }
     }
 }

@@ -93,13 +93,6 @@ namespace Belvovex.Devices.Common.Modbus
             CheckEcho(ReadAndProcess(8), register, value);
         }
 
-        /// <summary>0x06 for every register of data in turn.</summary>
-        protected void WriteRegistersOneByOne(int register, byte[] data)
-        {
-            for (int i = 0; i + 1 < data.Length; i += 2)
-                WriteSingleRegister(register + i / 2, ModbusBitConverter.ToUInt16(data, i));
-        }
-
         /// <summary>Sends the request; its reply is then read with ReadAndProcess.</summary>
         protected void SendRequest(ModbusRequest request)
         {

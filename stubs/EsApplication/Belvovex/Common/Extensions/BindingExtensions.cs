@@ -25,13 +25,22 @@ namespace Belvovex.Common.Extensions
                 source.DataSource = item;
 
                 // Mono's binding source does not pass the item's PropertyChanged on to the bound
-                // controls (a recomputed value would show only after the next reset).
+                // controls (a recomputed value would show only after the next reset). The relay
+                // ends when the source shows another item or is disposed.
                 var notifying = item as INotifyPropertyChanged;
                 if (notifying != null)
                 {
                     PropertyChangedEventHandler handler = (s, e) => source.ResetBindings(false);
+                    EventHandler detach = null;
+                    detach = (s, e) =>
+                    {
+                        notifying.PropertyChanged -= handler;
+                        source.DataSourceChanged -= detach;
+                        source.Disposed -= detach;
+                    };
                     notifying.PropertyChanged += handler;
-                    source.Disposed += (s, e) => notifying.PropertyChanged -= handler;
+                    source.DataSourceChanged += detach;
+                    source.Disposed += detach;
                 }
             }
         }

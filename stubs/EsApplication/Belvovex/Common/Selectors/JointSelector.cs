@@ -14,12 +14,15 @@ namespace Belvovex.Common.Selectors
     {
         /// <summary>
         /// Values offered in a combo for the setting; free text stays allowed. Null means a plain
-        /// text box. The base offers the serial ports of the machine for "PortName".
+        /// text box. The base offers the serial ports of the machine for "PortName" and the usual
+        /// rates for "BaudRate".
         /// </summary>
         public virtual IList<object> GetChoices(string settingName)
         {
             if (settingName == "PortName")
                 return SerialPort.GetPortNames().OrderBy(x => x).Cast<object>().ToList();
+            if (settingName == "BaudRate")
+                return new List<object> { 9600, 19200, 38400, 57600, 115200 };
 
             return null;
         }
