@@ -148,13 +148,19 @@ namespace Tests
         /// <summary>Opens the main window on an STA thread of its own, runs the check, closes the window.</summary>
         internal static void WithWindow(Action<MainForm> check)
         {
+            Directory.CreateDirectory(Devices);
+            WithWindow<MainForm>(check);
+        }
+
+        /// <summary>Opens a window as EsApplication.Run opens it, on an STA thread of its own, runs the check, closes the window.</summary>
+        internal static void WithWindow<TForm>(Action<TForm> check) where TForm : Form, new()
+        {
             Exception error = null;
             var thread = new Thread(() =>
             {
                 try
                 {
-                    Directory.CreateDirectory(Devices);
-                    using (var form = new MainForm())
+                    using (var form = new TForm())
                     {
                         form.Show();
                         Application.DoEvents();

@@ -7,7 +7,7 @@ namespace EnipTest
 {
 	public partial class formConfig : Form
 	{
-		public enum Connect {cnUSB, cbTCP};
+		public enum Connect {cnUSB, cbTCP, cbRs};
 		public class CfgStruct
 		{
 			public string pass;

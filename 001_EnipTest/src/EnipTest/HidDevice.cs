@@ -6,7 +6,6 @@ using System.Collections.Generic;
 
 using System.Runtime.InteropServices;
 
-using AT.Modbus;
 using AT.Modbus.Libs;
 
 namespace EnipTest

@@ -5,10 +5,8 @@ using System.Threading;
 using System.Text;
 using Modbus;
 using DIO;
-using Formulas;
 using Excel = Microsoft.Office.Interop.Excel;
 using System.IO.Ports;
-using Graph;
 
 
 namespace EnipTest

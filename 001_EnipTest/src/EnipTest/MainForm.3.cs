@@ -20,11 +20,11 @@ namespace EnipTest {
         public struct Stat {
             public ulong rx, tx;
             public double rx_pps, tx_pps, rx_pps_max, rx_pps_min, tx_pps_max, tx_pps_min;
-            public uint[] rs_in, rs_out;
+            public ulong[] rs_in, rs_out;
             public ulong eth_in, eth_out;
-            public ushort ts_count, tu_count;
+            public uint ts_count, tu_count, last_error;
             public ushort main_cycle_time_max, main_cycle_time_av;
-            public ushort adc_error_cnt;
+            public ulong adc_error_cnt;
             public ushort conv_time_av, conv_time_max;
             public long uptime;
             /// <summary>
@@ -32,15 +32,15 @@ namespace EnipTest {
             /// </summary>
             public Stat(int rs_count) {
                 rx = tx = 0;
-                ts_count = tu_count = 0;
+                ts_count = tu_count = last_error = 0;
                 uptime = 0;
                 main_cycle_time_max = main_cycle_time_av = 0;
                 adc_error_cnt = 0;
                 conv_time_av = conv_time_max = 0;
                 rx_pps = tx_pps = rx_pps_max = rx_pps_min = tx_pps_max = tx_pps_min = 0;
                 eth_in = eth_out = 0;
-                rs_in = new uint[rs_count];
-                rs_out = new uint[rs_count];
+                rs_in = new ulong[rs_count];
+                rs_out = new ulong[rs_count];
                 for (int i = 0; i < rs_count; i++)
                     rs_in[i] = rs_out[i] = 0;
             }
@@ -597,7 +597,7 @@ namespace EnipTest {
         /// </summary>
         void print_dio() {
             for (int i = 0; i < DIO_COUNT; i++) {
-                if (diocfg[i].control.id == DIO.TDIOID.idNONE || diocfg[i].control.enabled == 0)
+                if (diocfg[i].control.id == DIO.TDIOID.idNone || diocfg[i].control.enabled == 0)
                     continue;
 
                 // Bit i of TC is the state of channel i; DIO_COUNT 32 fits the 32-bit mask.

@@ -10,7 +10,6 @@ using Steema.TeeChart.Styles;
 using System.Drawing.Drawing2D;
 using System.Diagnostics;
 using System.ComponentModel.Design;
-using EsCommon;
 using System.Net.NetworkInformation;
 
 namespace EnipTest {
@@ -236,7 +235,7 @@ namespace EnipTest {
                     Trace.WriteLine(msg);
                     // A device arrival or removal triggers a rescan only for USB and only while no
                     // test runs.
-                    if (!started && mainCfg.connect == formConfig.Connect.cbUSB) {
+                    if (!started && mainCfg.connect == formConfig.Connect.cnUSB) {
                         scanDevices();
                     }
                     break;

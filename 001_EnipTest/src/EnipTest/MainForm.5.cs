@@ -287,7 +287,7 @@ namespace EnipTest
             oXL.Visible = true;
 
 
-            Marshal.ReleaseComObject(oXL);
+            if (Marshal.IsComObject(oXL)) Marshal.ReleaseComObject(oXL);
 
             GC.GetTotalMemory(true);
 
@@ -347,7 +347,7 @@ namespace EnipTest
 
             oXL.Visible = true;
 
-            Marshal.ReleaseComObject(oXL);
+            if (Marshal.IsComObject(oXL)) Marshal.ReleaseComObject(oXL);
             GC.GetTotalMemory(true);
         }
 

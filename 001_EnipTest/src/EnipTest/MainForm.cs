@@ -9,7 +9,6 @@ namespace EnipTest
     using Steema.TeeChart;
     using Steema.TeeChart.Styles;
     using System.IO.Ports;
-    using EsApplication;
     using System.Threading;
 
     public partial class MainForm : Form
@@ -724,7 +723,7 @@ namespace EnipTest
                 {
                     // With USB and nothing found, the mutex check decides which placeholder text
                     // is shown.
-                    if ((mainCfg.connect == formConfig.Connect.cbUSB) && (!usbTransport.check_mutex("ESGLOBALUSBMUTEX")))
+                    if ((mainCfg.connect == formConfig.Connect.cnUSB) && (!usbTransport.check_mutex("ESGLOBALUSBMUTEX")))
                     {
                         cbDevice.Items.Add("Соединение USB заблокировано!");
                     }
@@ -788,7 +787,7 @@ namespace EnipTest
             // Exceptions are swallowed, so OnFailure never throws to its caller.
             try
             {
-                if (mainCfg.connect == formConfig.Connect.cbUSB)
+                if (mainCfg.connect == formConfig.Connect.cnUSB)
                 {
                     ReinitializeUsb();
                 }

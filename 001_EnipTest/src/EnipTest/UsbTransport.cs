@@ -9,7 +9,6 @@ using System.Text.RegularExpressions;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 
-using AT.Modbus;
 using AT.Modbus.Libs;
 
 namespace EnipTest

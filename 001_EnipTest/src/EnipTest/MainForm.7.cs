@@ -1,0 +1,48 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace EnipTest
+{
+    public partial class MainForm
+    {
+        /// <summary>Settings dialog; a confirmed choice is applied to the transport at once.</summary>
+        private void btCfg_Click(object sender, EventArgs e)
+        {
+            using (formConfig form = new formConfig(ref mainCfg))
+            {
+                if (form.ShowDialog(this) == DialogResult.OK)
+                    setTransport();
+            }
+        }
+
+        private void btUpdate_Click(object sender, EventArgs e)
+        {
+            scanDevices();
+        }
+
+        /// <summary>Shows the log window beside the main window, or hides it.</summary>
+        private void btLog_Click(object sender, EventArgs e)
+        {
+            if (app_log.Visible)
+            {
+                app_log.Hide();
+                return;
+            }
+            app_log.Show();
+            app_log.Left = this.Left + this.Width;
+            app_log.Top = this.Top;
+        }
+
+        /// <summary>Paints the point selector's background bitmap (btBac) in the panel's colour, framed, and shows it.</summary>
+        private void UpdatePointBack()
+        {
+            using (Graphics g = Graphics.FromImage(btBac))
+            {
+                g.Clear(pPointBack.BackColor);
+                g.DrawRectangle(SystemPens.ControlDark, 0, 0, btBac.Width - 1, btBac.Height - 1);
+            }
+            pPointBack.Invalidate();
+        }
+    }
+}
