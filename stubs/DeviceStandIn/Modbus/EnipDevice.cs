@@ -11,19 +11,35 @@ namespace DeviceStandIn.Modbus
 {
     /// <summary>
     /// State seeded from one entry of the "modbus" settings, kept in memory: identity (type,
-    /// supply, ratings, serial number, firmware), MAC address, password, calibration, event log.
-    /// Special registers (0x64/0x65): information block 0..11, authorisation 0x9E28, clock 0x9C40,
-    /// and per register map the MAC, flush, security and reset registers (the 2012 map also the
-    /// production block 0xFDE8 and the calibration block 0xFA00..0xFA1F). Holding registers: the
-    /// measurement block 0..91 computed from time, state and calibration; the reset register;
-    /// the event count 0xEA64; file 1 is the event log.
+    /// supply, ratings, serial number, firmware), MAC address, password, calibration, event log,
+    /// DIO channels with their TS log (EnipDevice.Dio.cs).
+    /// Special registers (0x64 read / 0x65 write): information block 0..11, waveforms
+    /// 0x9C40..0x9E1F (read), clock 0x9C40 and TU command 0x9C41 (write), AC TS voltages 0x9E20,
+    /// authorisation 0x9E28, DIO quality 0x9E41, angle type 0x9E43 (FW 2.0.0.6 on), statistics
+    /// 0xA028, USB-COM switch 0xFA18, and per register map the MAC, flush, security and reset
+    /// registers (the 2012 map also the production block 0xFDE8 and the calibration block
+    /// 0xFA00..0xFA1F). Holding registers: the measurement block 0..91 computed from time, state
+    /// and calibration; the reset register; the TS log count 0xEA63 and the event count 0xEA64
+    /// (writing 'ES' clears them). Files: 0 TS log, 1 event log, 2 DIO configuration, 3 DIO names.
+    /// Coils (05): TU commands of old firmware. Anything else is answered with an exception.
+    /// An authorisation lasts as long as the link (connection, USB opening) it was made on.
     /// </summary>
-    public class EnipDevice : ModbusSlave
+    public partial class EnipDevice : ModbusSlave
     {
         private const ushort SecurityCode = 0x4553; // "ES"
         private const int InformationLength = 12;
         private const int AuthorizationRegister = 0x9E28;
         private const int ClockRegister = 0x9C40;
+        private const int TelecontrolRegister = 0x9C41;
+        private const int WaveformRegister = 0x9C40;
+        private const int WaveformLength = 80;
+        private const int AcTsRegister = 0x9E20;
+        private const int DioQualityRegister = 0x9E41;
+        private const int AngleTypeRegister = 0x9E43;
+        private const int StatisticsRegister = 0xA028;
+        private const int StatisticsLength = 54;
+        private const int UsbComRegister = 0xFA18;
+        private const int TsCountRegister = 0xEA63;
         private const int EventCountRegister = 0xEA64;
         private const int EventLogFile = 1;
         private const int MeasurementLength = 92;
@@ -40,8 +56,13 @@ namespace DeviceStandIn.Modbus
         private byte[] _mac;
         private DateTime _started;
         private double _clockOffset;
+        private bool _synchronized;
         private bool _authorized;
+        private ModbusLink _authorizedLink;
         private bool _unlocked;
+        private bool _usbCom;
+        private readonly List<RegisterBlock> _specialBlocks = new List<RegisterBlock>();
+        private readonly List<RegisterBlock> _holdingBlocks = new List<RegisterBlock>();
 
         private EnipDevice(byte address, RegisterMap map, string password)
             : base(address)
@@ -49,6 +70,21 @@ namespace DeviceStandIn.Modbus
             _map = map;
             _password = password;
             _started = DateTime.UtcNow;
+        }
+
+        /// <summary>Firmware a.b.c.d as 0xaabbccdd, as EnipTest compares it.</summary>
+        public uint Version
+        {
+            get { return (uint)(Firmware[0] << 24 | Firmware[1] << 16 | Firmware[2] << 8 | Firmware[3]); }
+        }
+
+        /// <summary>0 cos φ, 1 tg φ, 2 φ in degrees: how registers 48..51 carry the power factor (FW 2.0.0.6 on).</summary>
+        public byte AngleType { get; private set; }
+
+        /// <summary>Changes are allowed on the link of the request being handled.</summary>
+        private bool Authorized
+        {
+            get { return _authorized && _authorizedLink == Link; }
         }
 
         public string Name { get; private set; }
@@ -98,8 +134,8 @@ namespace DeviceStandIn.Modbus
         /// <summary>
         /// One device from its settings: name, map ("2012" or "v2"), address, password, serial,
         /// firmware "a.b.c.d", hardware, deviceType, powerType, voltage, current, iec61850,
-        /// newDesign, mac, calibration (array from 0xFA00), usb {productId, product, version},
-        /// tcp {address, discoveryId, name}.
+        /// newDesign, mac, angleType, calibration (array from 0xFA00), usb {productId, product,
+        /// version}, tcp {address, discoveryId, name}, dio (see SeedDio).
         /// </summary>
         public static EnipDevice FromSettings(JObject settings)
         {
@@ -117,7 +153,10 @@ namespace DeviceStandIn.Modbus
                 Firmware = ((string)settings["firmware"] ?? "1.0.0.0").Split('.').Select(byte.Parse).ToArray(),
                 NewDesign = (bool?)settings["newDesign"] ?? true,
                 _mac = ParseMac((string)settings["mac"] ?? "00-00-00-00-00-00"),
+                AngleType = (byte)((int?)settings["angleType"] ?? 0),
             };
+            device.SeedDio(settings["dio"] as JArray);
+            device.MapRegisters();
 
             for (int i = 0; i < CalibrationLength; i++)
                 device._calibration[i] = 0x8000;
@@ -176,16 +215,32 @@ namespace DeviceStandIn.Modbus
             return BitConverter.GetBytes(SerialNumber);
         }
 
+        protected override void OnRequest()
+        {
+            UpdateDio(DateTime.UtcNow);
+        }
+
+        /// <summary>
+        /// Each register from the block it lies in (a read that starts in a block stays in it to
+        /// its end; the 2012 map's MAC lies inside the waveform area), every block computed once
+        /// per request; no block: exception 2.
+        /// </summary>
         protected override ushort[] ReadRegisters(bool special, int start, int count)
         {
-            ushort[] measurements = !special && start < MeasurementLength ? Measure() : null;
             var values = new ushort[count];
+            RegisterBlock block = null;
+            ushort[] read = null;
             for (int i = 0; i < count; i++)
             {
                 int register = start + i;
-                values[i] = special ? ReadSpecial(register)
-                    : register < MeasurementLength ? measurements[register]
-                    : ReadHolding(register);
+                if (block == null || register >= block.First + block.Length)
+                {
+                    block = (special ? _specialBlocks : _holdingBlocks).FirstOrDefault(b => register >= b.First && register < b.First + b.Length);
+                    if (block == null)
+                        throw new ModbusSlaveException(IllegalDataAddress);
+                    read = block.Read();
+                }
+                values[i] = read[register - block.First];
             }
 
             return values;
@@ -199,9 +254,17 @@ namespace DeviceStandIn.Modbus
                 WriteHolding(start, values);
         }
 
+        /// <summary>TU command of old firmware: coil = TU number, FF00 switches it on (for 2 s), 0000 releases it.</summary>
+        protected override void WriteCoil(int coil, bool on)
+        {
+            Telecontrol(coil, on, 2);
+        }
+
         protected override byte[] ReadFileRecord(int file, int record, int length)
         {
-            if (file != EventLogFile || record >= _events.Count)
+            if (file != EventLogFile)
+                return ReadDioFile(file, record, length);
+            if (record >= _events.Count)
                 throw new ModbusSlaveException(IllegalDataAddress);
             if (length != 4 && length != 0)
                 throw new ModbusSlaveException(IllegalDataValue);
@@ -209,73 +272,60 @@ namespace DeviceStandIn.Modbus
             return _events[record];
         }
 
-        private ushort ReadHolding(int register)
+        /// <summary>The blocks of registers this device has, by register map and firmware.</summary>
+        private void MapRegisters()
         {
-            if (register == EventCountRegister)
-                return (ushort)_events.Count;
+            Action<List<RegisterBlock>, int, int, Func<ushort[]>> add = (list, first, length, read) =>
+                list.Add(new RegisterBlock { First = first, Length = length, Read = read });
+            add(_holdingBlocks, 0, MeasurementLength, () => Measure(DateTime.UtcNow));
+            add(_holdingBlocks, TsCountRegister, 1, () => new[] { (ushort)_tsLog.Count });
+            add(_holdingBlocks, EventCountRegister, 1, () => new[] { (ushort)_events.Count });
 
-            return HoldingRegisters[register];
+            add(_specialBlocks, 0, InformationLength, () =>
+            {
+                byte[] block = GetInformationBlock();
+                return Enumerable.Range(0, InformationLength).Select(k => (ushort)(block[2 * k] << 8 | block[2 * k + 1])).ToArray();
+            });
+            // The six bytes as they lie in the device's memory, read as little-endian words.
+            add(_specialBlocks, _map.Mac, 3, () => Enumerable.Range(0, 3).Select(k => (ushort)(_mac[2 * k] | _mac[2 * k + 1] << 8)).ToArray());
+            add(_specialBlocks, WaveformRegister, 6 * WaveformLength, Waveforms);
+            add(_specialBlocks, AcTsRegister, 8, AcTsVoltages);
+            add(_specialBlocks, AuthorizationRegister, 1, () => new[] { (ushort)(Authorized ? 1 : 0) });
+            if (Version >= 0x01030005)
+                add(_specialBlocks, DioQualityRegister, 2, () => new[] { (ushort)DioQuality(), (ushort)(DioQuality() >> 16) });
+            if (Version >= 0x02000006)
+                add(_specialBlocks, AngleTypeRegister, 1, () => new ushort[] { AngleType });
+            add(_specialBlocks, StatisticsRegister, StatisticsLength, Statistics);
+            add(_specialBlocks, UsbComRegister, 1, () => new[] { _usbCom ? SecurityCode : (ushort)0 });
+            if (_map.Production >= 0)
+                add(_specialBlocks, _map.Production, 4, () => new[] { VoltageCode, CurrentCode, PowerType, DeviceType });
+            if (_map.Calibration >= 0)
+            {
+                add(_specialBlocks, _map.Calibration, CalibrationLength, () =>
+                {
+                    if (!_unlocked)
+                        throw new ModbusSlaveException(IllegalFunction);
+                    return (ushort[])_calibration.Clone();
+                });
+            }
         }
 
         private void WriteHolding(int start, ushort[] values)
         {
-            if (start < MeasurementLength)
+            if (start != _map.Reset && start != EventCountRegister && start != TsCountRegister)
                 throw new ModbusSlaveException(IllegalDataAddress);
 
-            if (start == _map.Reset || start == EventCountRegister)
-            {
-                RequireAuthorization();
-                if (values.Length != 1 || values[0] != SecurityCode)
-                    throw new ModbusSlaveException(IllegalDataValue);
+            RequireAuthorization();
+            if (values.Length != 1 || values[0] != SecurityCode)
+                throw new ModbusSlaveException(IllegalDataValue);
 
-                if (start == _map.Reset)
-                    Reset();
-                else
-                    _events.Clear();
-                return;
-            }
-
-            values.CopyTo(HoldingRegisters, start);
-        }
-
-        private ushort ReadSpecial(int register)
-        {
-            if (register < InformationLength)
-            {
-                byte[] block = GetInformationBlock();
-                return (ushort)((block[2 * register] << 8) | block[2 * register + 1]);
-            }
-
-            if (register == AuthorizationRegister)
-                return (ushort)(_authorized ? 1 : 0);
-
-            if (register >= _map.Mac && register < _map.Mac + 3)
-            {
-                // The six bytes as they lie in the device's memory, read as little-endian words.
-                int k = register - _map.Mac;
-                return (ushort)(_mac[2 * k] | (_mac[2 * k + 1] << 8));
-            }
-
-            if (register >= ClockRegister && register < ClockRegister + 3)
-            {
-                DateTime clock = Clock();
-                long seconds = (long)(clock - Epoch).TotalSeconds;
-                return register == ClockRegister ? (ushort)(seconds >> 16)
-                    : register == ClockRegister + 1 ? (ushort)seconds
-                    : (ushort)clock.Millisecond;
-            }
-
-            if (_map.Production >= 0 && register >= _map.Production && register < _map.Production + 4)
-                return new[] { VoltageCode, CurrentCode, PowerType, DeviceType }[register - _map.Production];
-
-            if (_map.Calibration >= 0 && register >= _map.Calibration && register < _map.Calibration + CalibrationLength)
-            {
-                if (!_unlocked)
-                    throw new ModbusSlaveException(IllegalFunction);
-                return _calibration[register - _map.Calibration];
-            }
-
-            return SpecialRegisters[register];
+            if (start == _map.Reset)
+                Reset();
+            else if (start == EventCountRegister)
+                _events.Clear();
+            else
+                _tsLog.Clear();
+            StandInLog.Write("{0}: 0x{1:X4} cleared", Name, start);
         }
 
         private void WriteSpecial(int start, ushort[] values)
@@ -292,6 +342,7 @@ namespace DeviceStandIn.Modbus
 
                 // An empty password ends the session; a wrong one is refused.
                 _authorized = length > 0 && password.ToString() == _password;
+                _authorizedLink = Link;
                 if (!_authorized)
                     _unlocked = false;
                 StandInLog.Write("{0}: password {1}", Name, length == 0 ? "withdrawn" : _authorized ? "accepted" : "refused");
@@ -302,6 +353,25 @@ namespace DeviceStandIn.Modbus
             {
                 DateTime set = Epoch.AddSeconds(((uint)values[0] << 16) | values[1]).AddMilliseconds(values[2] % 1000);
                 _clockOffset = (set - DateTime.UtcNow).TotalSeconds;
+                _synchronized = true;
+                StandInLog.Write("{0}: clock set to {1:O}", Name, set);
+                return;
+            }
+
+            if (start == TelecontrolRegister && values.Length == 1)
+            {
+                // Low byte of the first data byte: TU number; 0x10: switch on (else release); second byte: seconds on.
+                Telecontrol(values[0] >> 8 & 0x0F, (values[0] & 0x1000) != 0, values[0] & 0xFF);
+                return;
+            }
+
+            if (start == UsbComRegister)
+            {
+                // The USB side becomes a USB-COM bridge until the next reset; the flag reads back here.
+                if (values.Length != 1 || values[0] != SecurityCode)
+                    throw new ModbusSlaveException(IllegalDataValue);
+                _usbCom = true;
+                StandInLog.Write("{0}: USB-COM mode", Name);
                 return;
             }
 
@@ -356,7 +426,7 @@ namespace DeviceStandIn.Modbus
 
             if (_map.Calibration >= 0 && start >= _map.Calibration && start + values.Length <= _map.Calibration + CalibrationLength)
             {
-                if (!_authorized || !_unlocked)
+                if (!Authorized || !_unlocked)
                     throw new ModbusSlaveException(IllegalFunction);
 
                 values.CopyTo(_calibration, start - _map.Calibration);
@@ -370,7 +440,7 @@ namespace DeviceStandIn.Modbus
 
         private void RequireAuthorization()
         {
-            if (!_authorized)
+            if (!Authorized)
                 throw new ModbusSlaveException(IllegalFunction);
         }
 
@@ -379,7 +449,12 @@ namespace DeviceStandIn.Modbus
         {
             _authorized = false;
             _unlocked = false;
+            _usbCom = false;
             _started = DateTime.UtcNow;
+            Array.Clear(BytesIn, 0, BytesIn.Length);
+            Array.Clear(BytesOut, 0, BytesOut.Length);
+            LastError = 0;
+            _tsCount = _tuCount = 0;
             AddEvent(EventReset);
             StandInLog.Write("{0}: reset", Name);
         }
@@ -403,49 +478,59 @@ namespace DeviceStandIn.Modbus
         /// <summary>
         /// The 92 measurement registers. Scales KU 1, KI 1, QU 100, QI 1000: U in 0.1 V, I in
         /// mA, P/Q/S in W, energies in Wh. Voltages and currents swing around the ratings, scaled
-        /// by the calibration coefficients (0x8000 = 1); energy accumulates since the last reset.
+        /// by the calibration coefficients (0x8000 = 1), with a 5th voltage and a 3rd current
+        /// harmonic; energy accumulates since the last reset; 72..73 the DIO states; 89 the
+        /// diagnostic bits (bit 6: clock not synchronised since power-on).
         /// </summary>
-        private ushort[] Measure()
+        private ushort[] Measure(DateTime now)
         {
             var r = new ushort[MeasurementLength];
-            DateTime now = DateTime.UtcNow;
-            double t = (now - _started).TotalSeconds;
-            double uPhase = (VoltageCode == 10 ? 100 : VoltageCode == 20 ? 220 : 380) / Math.Sqrt(3);
-            double iRated = CurrentCode == 1000 ? 5 : 1;
-            double phi = 0.5 + 0.1 * Math.Sin(2 * Math.PI * t / 45);
-            var u = new double[3];
-            var i = new double[3];
-            for (int k = 0; k < 3; k++)
-            {
-                u[k] = uPhase * Coefficient(k) * (1 + 0.01 * Math.Sin(2 * Math.PI * t / 10 + k));
-                i[k] = iRated * Coefficient(3 + k) * (0.5 + 0.1 * Math.Sin(2 * Math.PI * t / 30 + k));
-            }
-
-            double uMean = u.Average(), iMean = i.Average();
+            Phasors phasors = GetPhasors(now);
+            double t = phasors.T;
+            double[] u = phasors.U, i = phasors.I;
+            double phi = phasors.Phi, uThd = Math.Sqrt(1 + phasors.H5 * phasors.H5), iThd = Math.Sqrt(1 + phasors.H3 * phasors.H3);
             double[] p = Enumerable.Range(0, 3).Select(k => u[k] * i[k] * Math.Cos(phi)).ToArray();
             double[] q = Enumerable.Range(0, 3).Select(k => u[k] * i[k] * Math.Sin(phi)).ToArray();
-            double[] s = Enumerable.Range(0, 3).Select(k => u[k] * i[k]).ToArray();
-            double[] block =
+            double[] s1 = Enumerable.Range(0, 3).Select(k => u[k] * i[k]).ToArray();
+            double[] line = Enumerable.Range(0, 3).Select(k => Difference(u[k], phasors.Angle[k], u[(k + 1) % 3], phasors.Angle[(k + 1) % 3])).ToArray();
+            Func<double[], double, double[]> block = (factor, h) => new[]
             {
-                u[0] * 10, u[1] * 10, u[2] * 10, uMean * 10,
-                u[0] * 10 * Math.Sqrt(3), u[1] * 10 * Math.Sqrt(3), u[2] * 10 * Math.Sqrt(3), uMean * 10 * Math.Sqrt(3),
-                i[0] * 1000, i[1] * 1000, i[2] * 1000, iMean * 1000,
-                p[0], p[1], p[2], p.Sum(), q[0], q[1], q[2], q.Sum(), s[0], s[1], s[2], s.Sum(),
+                u[0] * 10 * factor[0], u[1] * 10 * factor[0], u[2] * 10 * factor[0], u.Average() * 10 * factor[0],
+                line[0] * 10 * factor[0], line[1] * 10 * factor[0], line[2] * 10 * factor[0], line.Average() * 10 * factor[0],
+                i[0] * 1000 * factor[1], i[1] * 1000 * factor[1], i[2] * 1000 * factor[1], i.Average() * 1000 * factor[1],
+                p[0], p[1], p[2], p.Sum(), q[0], q[1], q[2], q.Sum(),
+                s1[0] * h, s1[1] * h, s1[2] * h, s1.Sum() * h,
             };
+            double[] total = block(new[] { uThd, iThd }, uThd * iThd), first = block(new[] { 1.0, 1.0 }, 1);
             for (int k = 0; k < 24; k++)
             {
-                r[k] = Register(block[k]);
-                r[24 + k] = Register(block[k] * 0.99); // first harmonic
+                r[k] = Register(total[k]);
+                r[24 + k] = Register(first[k]); // first harmonic
             }
 
+            double pf = p.Sum() / s1.Sum();
             for (int k = 0; k < 4; k++)
-                r[48 + k] = Register(Math.Cos(phi) * 1000);
-            r[52] = Register((50 + 0.02 * Math.Sin(2 * Math.PI * t / 20) + (_calibration[0x1A] - 0x8000) * 0.001) * 1000);
-            r[54] = Register(uMean * 10);
-            r[59] = Register(iMean * 1000);
-            r[63] = 20;
+            {
+                double angle = k < 3 ? phi : Math.Acos(pf);
+                r[48 + k] = AngleType == 2 && Version >= 0x02000006 ? Register(angle * 180 / Math.PI * 100)
+                    : AngleType == 1 && Version >= 0x02000006 ? Register(Math.Tan(angle) * 1000) : Register(Math.Cos(angle) * 1000);
+            }
+            r[52] = Register(phasors.F * 1000);
+            double[] uSeq = Sequences(u, phasors.Angle), iSeq = Sequences(i, phasors.Angle.Select(a => a - phi).ToArray());
+            for (int k = 0; k < 3; k++)
+            {
+                r[53 + k] = Register(uSeq[k] * 10);
+                r[58 + k] = Register(iSeq[k] * 1000);
+            }
+            r[56] = Register(uSeq[2] / uSeq[1] * 100 * 1000); // unbalance, %
+            r[57] = Register(phasors.H5 * 100 * 1000);       // distortion, %
+            r[61] = Register(iSeq[2] / iSeq[1] * 100 * 1000);
+            r[62] = Register(phasors.H3 * 100 * 1000);
+            r[63] = Register(phasors.H5 * 100 * 1000);
             SetDouble(r, 64, p.Sum() * t / 3600);
             SetDouble(r, 68, q.Sum() * t / 3600);
+            r[72] = (ushort)_dioState;
+            r[73] = (ushort)(_dioState >> 16);
             DateTime clock = Clock();
             SetDouble(r, 74, Math.Floor((clock - Epoch).TotalSeconds));
             r[76] = (ushort)clock.Millisecond;
@@ -454,7 +539,82 @@ namespace DeviceStandIn.Modbus
             r[79] = 1;
             r[80] = 100;
             r[81] = 1000;
+            r[89] = (ushort)(_synchronized ? 0 : 1 << 6);
             return r;
+        }
+
+        /// <summary>
+        /// 0x9C40.. : 80 samples of the current of phases A, B, C (mA), then of the voltage
+        /// (0.1 V), signed, newest first, 4 kHz, the phase running on with real time.
+        /// </summary>
+        private ushort[] Waveforms()
+        {
+            Phasors phasors = GetPhasors(DateTime.UtcNow);
+            var r = new ushort[6 * WaveformLength];
+            double cycle = 2 * Math.PI * (50 * phasors.T % 1);
+            for (int n = 0; n < WaveformLength; n++)
+            {
+                for (int k = 0; k < 3; k++)
+                {
+                    double u = cycle - 2 * Math.PI * phasors.F * n / 4000.0 + phasors.Angle[k], i = u - phasors.Phi;
+                    r[k * WaveformLength + n] = (ushort)(short)Math.Round(phasors.I[k] * 1000 * Math.Sqrt(2) * (Math.Sin(i) + phasors.H3 * Math.Sin(3 * i)));
+                    r[(3 + k) * WaveformLength + n] = (ushort)(short)Math.Round(phasors.U[k] * 10 * Math.Sqrt(2) * (Math.Sin(u) + phasors.H5 * Math.Sin(5 * u)));
+                }
+            }
+
+            return r;
+        }
+
+        /// <summary>The fundamentals at a moment: phase voltages (V) and currents (A) RMS, voltage angles, φ, F, harmonic shares.</summary>
+        private Phasors GetPhasors(DateTime now)
+        {
+            double t = (now - _started).TotalSeconds;
+            double uPhase = (VoltageCode == 10 ? 100 : VoltageCode == 20 ? 220 : 380) / Math.Sqrt(3);
+            double iRated = CurrentCode == 1000 ? 5 : 1;
+            var phasors = new Phasors
+            {
+                T = t,
+                U = new double[3],
+                I = new double[3],
+                Angle = new double[3],
+                Phi = 0.5 + 0.1 * Math.Sin(2 * Math.PI * t / 45),
+                F = 50 + 0.02 * Math.Sin(2 * Math.PI * t / 20) + (_calibration[0x1A] - 0x8000) * 0.001,
+                H3 = 0.05 + 0.01 * Math.Sin(2 * Math.PI * t / 40),
+                H5 = 0.02 + 0.005 * Math.Sin(2 * Math.PI * t / 25),
+            };
+            for (int k = 0; k < 3; k++)
+            {
+                phasors.U[k] = uPhase * Coefficient(k) * (1 + 0.01 * Math.Sin(2 * Math.PI * t / 10 + k));
+                phasors.I[k] = iRated * Coefficient(3 + k) * (0.5 + 0.1 * Math.Sin(2 * Math.PI * t / 30 + k));
+                phasors.Angle[k] = -2 * Math.PI * k / 3 + 0.005 * Math.Sin(2 * Math.PI * t / 17 + k);
+            }
+
+            return phasors;
+        }
+
+        /// <summary>|A − B| of two phasors.</summary>
+        private static double Difference(double a, double angleA, double b, double angleB)
+        {
+            return Math.Sqrt(Math.Pow(a * Math.Cos(angleA) - b * Math.Cos(angleB), 2) + Math.Pow(a * Math.Sin(angleA) - b * Math.Sin(angleB), 2));
+        }
+
+        /// <summary>Zero, positive and negative sequence magnitudes of three phasors.</summary>
+        private static double[] Sequences(double[] value, double[] angle)
+        {
+            var result = new double[3];
+            for (int s = 0; s < 3; s++)
+            {
+                double re = 0, im = 0;
+                for (int k = 0; k < 3; k++)
+                {
+                    double a = angle[k] + 2 * Math.PI * s * k / 3;
+                    re += value[k] * Math.Cos(a);
+                    im += value[k] * Math.Sin(a);
+                }
+                result[s] = Math.Sqrt(re * re + im * im) / 3;
+            }
+
+            return result;
         }
 
         /// <summary>Coefficient n of the calibration (Ua, Ub, Uc, Ia1, Ib1, Ic1 ...) as a factor; erased or absent = 1.</summary>
@@ -499,6 +659,19 @@ namespace DeviceStandIn.Modbus
         }
 
         private static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+        private sealed class Phasors
+        {
+            public double T, Phi, F, H3, H5;
+            public double[] U, I, Angle;
+        }
+
+        /// <summary>Registers computed together (Read gives Length values from First).</summary>
+        private sealed class RegisterBlock
+        {
+            public int First, Length;
+            public Func<ushort[]> Read;
+        }
 
         /// <summary>Where a family's special registers lie.</summary>
         private sealed class RegisterMap

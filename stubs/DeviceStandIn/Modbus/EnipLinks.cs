@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -52,14 +53,16 @@ namespace DeviceStandIn.Modbus
 
                 byte[] ok = Encoding.ASCII.GetBytes("POST modbus OK");
                 stream.Write(ok, 0, ok.Length);
-                RtuStream.Serve(stream, stream, device.ProcessAnyUnit, device.TcpAddress + ":80");
+                var link = new ModbusLink(ModbusLink.Ethernet);
+                RtuStream.Serve(stream, stream, frame => device.ProcessAnyUnit(frame, link), device.TcpAddress + ":80");
             }
         }
     }
 
     /// <summary>
-    /// Answers the discovery broadcast ("ES" 06 00 00 00 to 255.255.255.255:4553) from loopback
-    /// senders only, one 50-byte reply per device with a TCP side, sent from its address.
+    /// Answers the discovery broadcast ("ES" 06 00 00 00 to 255.255.255.255:4553) only when this
+    /// machine sent it (from loopback or one of its own adapters' addresses: Enip Test broadcasts from a
+    /// non-loopback adapter), one 50-byte reply per device with a TCP side, sent from its address.
     /// </summary>
     public static class EnipDiscovery
     {
@@ -69,7 +72,7 @@ namespace DeviceStandIn.Modbus
         {
             var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-            // Bound to the broadcast address: it gets broadcasts only, and answers none but loopback.
+            // Bound to the broadcast address: it gets broadcasts only, and answers none but this machine's own.
             socket.Bind(new IPEndPoint(IPAddress.Broadcast, Port));
             new Thread(() =>
             {
@@ -79,21 +82,34 @@ namespace DeviceStandIn.Modbus
                     EndPoint sender = new IPEndPoint(IPAddress.Any, 0);
                     int read = socket.ReceiveFrom(buffer, ref sender);
                     var from = (IPEndPoint)sender;
-                    if (read != 6 || buffer[0] != 'E' || buffer[1] != 'S' || buffer[2] != 6 || !IPAddress.IsLoopback(from.Address))
+                    if (read != 6 || buffer[0] != 'E' || buffer[1] != 'S' || buffer[2] != 6 || !IsOwnAddress(from.Address))
                         continue;
 
                     foreach (EnipDevice device in devices)
                     {
                         IPAddress address = IPAddress.Parse(device.TcpAddress);
-                        using (var reply = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+                        try
                         {
-                            reply.Bind(new IPEndPoint(address, 0));
-                            reply.SendTo(device.GetDiscoveryReply(address.GetAddressBytes()), from);
+                            using (var reply = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+                            {
+                                reply.Bind(new IPEndPoint(address, 0));
+                                reply.SendTo(device.GetDiscoveryReply(address.GetAddressBytes()), from);
+                            }
+                        }
+                        catch (SocketException)
+                        {
+                            continue; // the asker is gone
                         }
                         StandInLog.Write("discovery from {0}: {1}", from, device.Name);
                     }
                 }
             }) { IsBackground = true }.Start();
+        }
+
+        private static bool IsOwnAddress(IPAddress address)
+        {
+            return IPAddress.IsLoopback(address) || NetworkInterface.GetAllNetworkInterfaces()
+                .Any(adapter => adapter.GetIPProperties().UnicastAddresses.Any(unicast => unicast.Address.Equals(address)));
         }
     }
 
@@ -170,6 +186,7 @@ namespace DeviceStandIn.Modbus
         private static void ServeReports(Stream stream, EnipDevice device)
         {
             var report = new byte[ReportLength];
+            var link = new ModbusLink(ModbusLink.Usb);
             while (ReadReport(stream, report))
             {
                 if (report[0] != 0x01)
@@ -209,7 +226,7 @@ namespace DeviceStandIn.Modbus
                 if (!complete)
                     continue;
 
-                byte[] reply = device.ProcessAnyUnit(frame);
+                byte[] reply = device.ProcessAnyUnit(frame, link);
                 StandInLog.Write("USB {0}: {1} -> {2}", device.Name, RtuStream.Hex(frame), reply == null ? "-" : RtuStream.Hex(reply));
                 if (reply == null)
                     continue;

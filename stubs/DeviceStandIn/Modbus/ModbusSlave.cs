@@ -22,6 +22,9 @@ namespace DeviceStandIn.Modbus
 
         private readonly object _lock = new object();
 
+        /// <summary>Bytes of requests this unit took and of its replies, per statistics port (ModbusLink.Port).</summary>
+        protected readonly ulong[] BytesIn = new ulong[ModbusLink.PortCount], BytesOut = new ulong[ModbusLink.PortCount];
+
         public ModbusSlave(byte address)
         {
             Address = address;
@@ -38,11 +41,17 @@ namespace DeviceStandIn.Modbus
         /// <summary>Storage behind 0x64/0x65 unless overridden.</summary>
         public ushort[] SpecialRegisters { get; private set; }
 
+        /// <summary>The link the request being handled came by (null when the caller named none).</summary>
+        protected ModbusLink Link { get; private set; }
+
+        /// <summary>Code of the last exception reply sent (0: none yet).</summary>
+        protected byte LastError { get; set; }
+
         /// <summary>
         /// Handles one request frame (CRC included). Returns the reply frame; null when the frame
         /// is damaged, for another unit, or a broadcast (address 0, carried out without reply).
         /// </summary>
-        public byte[] Process(byte[] request)
+        public byte[] Process(byte[] request, ModbusLink link = null)
         {
             if (request.Length < 4 || Crc(request, request.Length) != 0)
                 return null;
@@ -52,13 +61,23 @@ namespace DeviceStandIn.Modbus
             byte[] reply;
             lock (_lock)
             {
+                Link = link;
                 try
                 {
+                    OnRequest();
                     reply = Handle(request);
                 }
                 catch (ModbusSlaveException e)
                 {
                     reply = new byte[] { Address, (byte)(request[1] | 0x80), e.Code };
+                    LastError = e.Code;
+                }
+
+                if (link != null)
+                {
+                    BytesIn[link.Port] += (ulong)request.Length;
+                    if (request[0] != 0)
+                        BytesOut[link.Port] += (ulong)reply.Length + 2;
                 }
             }
 
@@ -77,7 +96,7 @@ namespace DeviceStandIn.Modbus
         /// Process on a link with this unit alone (USB, the ENIP TCP connection): a request for any
         /// unit address is answered, under that address.
         /// </summary>
-        public byte[] ProcessAnyUnit(byte[] request)
+        public byte[] ProcessAnyUnit(byte[] request, ModbusLink link = null)
         {
             if (request.Length < 4 || Crc(request, request.Length) != 0 || request[0] == 0)
                 return null;
@@ -86,7 +105,7 @@ namespace DeviceStandIn.Modbus
             var own = (byte[])request.Clone();
             own[0] = Address;
             SetCrc(own);
-            byte[] reply = Process(own);
+            byte[] reply = Process(own, link);
             if (reply != null)
             {
                 reply[0] = unit;
@@ -137,6 +156,11 @@ namespace DeviceStandIn.Modbus
             ushort crc = Crc(frame, frame.Length - 2);
             frame[frame.Length - 2] = (byte)crc;
             frame[frame.Length - 1] = (byte)(crc >> 8);
+        }
+
+        /// <summary>Called before each request is handled, under the lock (a device brings its state up to now).</summary>
+        protected virtual void OnRequest()
+        {
         }
 
         /// <summary><paramref name="count"/> registers from <paramref name="start"/>; special for 0x64.</summary>
@@ -255,6 +279,23 @@ namespace DeviceStandIn.Modbus
         {
             return (ushort)((bytes[offset] << 8) | bytes[offset + 1]);
         }
+    }
+
+    /// <summary>
+    /// One way in to the slaves: a serial line, one TCP connection, one opening of a USB device.
+    /// Port numbers the device's traffic statistics; a session (such as an authorisation) lasts
+    /// as long as its link.
+    /// </summary>
+    public sealed class ModbusLink
+    {
+        public const int Serial = 0, Usb = 3, Ethernet = 4, PortCount = 5;
+
+        public ModbusLink(int port)
+        {
+            Port = port;
+        }
+
+        public int Port { get; private set; }
     }
 
     /// <summary>Answered as a Modbus exception reply with Code.</summary>

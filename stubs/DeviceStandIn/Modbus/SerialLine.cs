@@ -20,9 +20,10 @@ namespace DeviceStandIn.Modbus
         /// </summary>
         public static void Serve(Stream input, Stream output, IList<ModbusSlave> slaves, string linkName)
         {
+            var link = new ModbusLink(ModbusLink.Serial);
             Serve(input, output, request => slaves
                 .Where(slave => request[0] == 0 || slave.Address == request[0])
-                .Select(slave => slave.Process(request))
+                .Select(slave => slave.Process(request, link))
                 .LastOrDefault(reply => reply != null), linkName);
         }
 
@@ -58,6 +59,9 @@ namespace DeviceStandIn.Modbus
                 while (count > 0)
                 {
                     int length = ModbusSlave.RequestLength(buffer, count);
+                    // A function of unknown length: all that came, if it checks out as one frame (answered "illegal function").
+                    if (length < 0 && count >= 4 && ModbusSlave.Crc(buffer, count) == 0)
+                        length = count;
                     if (length == 0 || length > count)
                         break;
 
@@ -72,10 +76,17 @@ namespace DeviceStandIn.Modbus
                         Array.Copy(buffer, request, length);
                         byte[] reply = process(request);
                         StandInLog.Write("{0}: {1} -> {2}", linkName, Hex(request), reply == null ? "-" : Hex(reply));
-                        if (reply != null)
+                        try
                         {
-                            output.Write(reply, 0, reply.Length);
-                            output.Flush();
+                            if (reply != null)
+                            {
+                                output.Write(reply, 0, reply.Length);
+                                output.Flush();
+                            }
+                        }
+                        catch (IOException)
+                        {
+                            return; // the other side went away (a connection closed mid-exchange)
                         }
                     }
 
