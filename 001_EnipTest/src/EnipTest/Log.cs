@@ -19,7 +19,8 @@ namespace EnipTest
             Text = "Журнал обмена";
             ClientSize = new System.Drawing.Size(420, 300);
             StartPosition = FormStartPosition.Manual;
-            ShowInTaskbar = false;
+            // The window handle exists from the start, so records from the poll thread are marshalled even while it is hidden.
+            CreateHandle();
         }
 
         public void add_record(string text)

@@ -509,7 +509,7 @@ namespace EnipTest {
                 tChart1.Axes.Left.MinimumOffset = 0;
                 tChart1.Axes.Left.Minimum = 0;
                 tChart1.Axes.Left.Maximum = 1;
-                tChart1.Axes.Left.Title.Text = "кбит/с";
+                tChart1.Axes.Left.Title.Text = "бит/с";
                 tChart1.Axes.Bottom.Automatic = true;
                 tChart1.Axes.Bottom.Labels.Style = AxisLabelStyle.Value;
                 tChart1.Axes.Bottom.Labels.DateTimeFormat = "HH:mm:ss";
@@ -564,7 +564,7 @@ namespace EnipTest {
 
                 Ind -= (int)interval;
                 if (Ind < 0)
-                    Ind += Points.Max - 1;
+                    Ind += Points.Max;
 
                 // The counters are cumulative byte totals; the difference over elapsed seconds,
                 // times 8, gives bits per second between the two samples.

@@ -343,13 +343,13 @@ namespace EnipTest {
             // Modbus exception code (1 illegal function, 2 illegal address, 4 device failure).
             if ((buff[1] & 0x80) != 0) {
                 if (1 == buff[2]) {
-                    tbTULog.Text += "ТУ ON - Ошибка ТУ (Команда на принята)\r\n";
+                    tbTULog.Text += tustr + "Ошибка ТУ (Команда на принята)\r\n";
                 } else if (2 == buff[2]) {
-                    tbTULog.Text += "ТУ ON - Ошибка ТУ (Некорректный адрес в запросе)\r\n";
+                    tbTULog.Text += tustr + "Ошибка ТУ (Некорректный адрес в запросе)\r\n";
                 } else if (4 == buff[2]) {
-                    tbTULog.Text += "ТУ ON - Ошибка ТУ (Не удалось выполнить ТУ)\r\n";
+                    tbTULog.Text += tustr + "Ошибка ТУ (Не удалось выполнить ТУ)\r\n";
                 } else {
-                    tbTULog.Text += "ТУ ON - Ошибка ТУ (" + buff[2].ToString() + ")\r\n";
+                    tbTULog.Text += tustr + "Ошибка ТУ (" + buff[2].ToString() + ")\r\n";
                 }
             } else {
                 tbTULog.Text += tustr + "Выполнено\r\n";

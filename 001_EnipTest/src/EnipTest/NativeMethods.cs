@@ -47,9 +47,17 @@ namespace EnipTest
         [DllImport("hid.dll", SetLastError = true)]
         public static extern bool HidD_FreePreparsedData(IntPtr preparsedData);
 
-        /// <summary>Returns an NTSTATUS; HIDP_STATUS_SUCCESS (0x00110000) is non-zero, so it reads as true.</summary>
-        [DllImport("hid.dll", SetLastError = true)]
-        public static extern bool HidP_GetCaps(IntPtr preparsedData, out HidCapabilitites capabilities);
+        /// <summary>
+        /// The NTSTATUS read as a BOOL, as Windows marshals it: any non-zero status (HIDP_STATUS_SUCCESS is
+        /// 0x00110000) is true. Mono would look at its low byte only, so the status is taken as a number here.
+        /// </summary>
+        public static bool HidP_GetCaps(IntPtr preparsedData, out HidCapabilitites capabilities)
+        {
+            return HidP_GetCapsStatus(preparsedData, out capabilities) != 0;
+        }
+
+        [DllImport("hid.dll", EntryPoint = "HidP_GetCaps", SetLastError = true)]
+        private static extern uint HidP_GetCapsStatus(IntPtr preparsedData, out HidCapabilitites capabilities);
 
         [DllImport("hid.dll", SetLastError = true)]
         public static extern bool HidD_GetProductString(IntPtr handle, byte[] buffer, uint bufferLength);

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -60,9 +59,8 @@ namespace DeviceStandIn.Modbus
     }
 
     /// <summary>
-    /// Answers the discovery broadcast ("ES" 06 00 00 00 to 255.255.255.255:4553) only when this
-    /// machine sent it (from loopback or one of its own adapters' addresses: Enip Test broadcasts from a
-    /// non-loopback adapter), one 50-byte reply per device with a TCP side, sent from its address.
+    /// Answers the discovery broadcast ("ES" 06 00 00 00 to 255.255.255.255:4553) from loopback
+    /// senders only, one 50-byte reply per device with a TCP side, sent from its address.
     /// </summary>
     public static class EnipDiscovery
     {
@@ -72,7 +70,7 @@ namespace DeviceStandIn.Modbus
         {
             var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-            // Bound to the broadcast address: it gets broadcasts only, and answers none but this machine's own.
+            // Bound to the broadcast address: it gets broadcasts only, and answers none but loopback.
             socket.Bind(new IPEndPoint(IPAddress.Broadcast, Port));
             new Thread(() =>
             {
@@ -82,7 +80,7 @@ namespace DeviceStandIn.Modbus
                     EndPoint sender = new IPEndPoint(IPAddress.Any, 0);
                     int read = socket.ReceiveFrom(buffer, ref sender);
                     var from = (IPEndPoint)sender;
-                    if (read != 6 || buffer[0] != 'E' || buffer[1] != 'S' || buffer[2] != 6 || !IsOwnAddress(from.Address))
+                    if (read != 6 || buffer[0] != 'E' || buffer[1] != 'S' || buffer[2] != 6 || !IPAddress.IsLoopback(from.Address))
                         continue;
 
                     foreach (EnipDevice device in devices)
@@ -104,12 +102,6 @@ namespace DeviceStandIn.Modbus
                     }
                 }
             }) { IsBackground = true }.Start();
-        }
-
-        private static bool IsOwnAddress(IPAddress address)
-        {
-            return IPAddress.IsLoopback(address) || NetworkInterface.GetAllNetworkInterfaces()
-                .Any(adapter => adapter.GetIPProperties().UnicastAddresses.Any(unicast => unicast.Address.Equals(address)));
         }
     }
 
