@@ -446,6 +446,8 @@ namespace EnipTest {
                     rec[j].quality |= (uint)(buff[i++] << 8);
                     rec[j].quality |= (uint)(buff[i++] << 16);
                     rec[j].quality |= (uint)(buff[i++] << 24);
+                } else {
+                    rec[j].quality = 0xFFFFFFFF; // no quality word before 2.0.0.6: every channel counts as valid
                 }
 
                 // Firmware before 0x01030005 packs everything into one 16-bit word: bit 15 OFF,
