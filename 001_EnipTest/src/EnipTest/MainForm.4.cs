@@ -186,6 +186,9 @@ namespace EnipTest {
                         b.Enabled = true;
                     }
                     btCfg.Enabled = true;
+                    // A stop after three failed exchanges comes here without the Stop click's close.
+                    btUpdate.Enabled = true;
+                    CloseDevice();
                     // Device selection is only offered for TCP without autoscan.
                     if (mainCfg.connect == formConfig.Connect.cbTCP && !mainCfg.autoscan) {
                         cbDevice.Enabled = true;
