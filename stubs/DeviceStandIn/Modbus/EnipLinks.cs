@@ -34,6 +34,9 @@ namespace DeviceStandIn.Modbus
         {
             using (client)
             {
+                IPAddress remote = ((IPEndPoint)client.Client.RemoteEndPoint).Address;
+                if (!IPAddress.IsLoopback(remote) && remote.ToString() != device.TcpAddress)
+                    return; // this machine only
                 client.NoDelay = true;
                 NetworkStream stream = client.GetStream();
                 var request = new byte[64];
@@ -59,8 +62,10 @@ namespace DeviceStandIn.Modbus
     }
 
     /// <summary>
-    /// Answers the discovery broadcast ("ES" 06 00 00 00 to 255.255.255.255:4553) from loopback
-    /// senders only, one 50-byte reply per device with a TCP side, sent from its address.
+    /// Answers the discovery broadcast ("ES" 06 00 00 00 to 255.255.255.255:4553) sent from this
+    /// machine only: from loopback, or from a device's own address (a device may be given this
+    /// machine's adapter address, since Enip Test broadcasts from a non-loopback adapter and keeps
+    /// the devices of its subnet); one 50-byte reply per device with a TCP side, sent from its address.
     /// </summary>
     public static class EnipDiscovery
     {
@@ -70,7 +75,7 @@ namespace DeviceStandIn.Modbus
         {
             var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-            // Bound to the broadcast address: it gets broadcasts only, and answers none but loopback.
+            // Bound to the broadcast address: it gets broadcasts only.
             socket.Bind(new IPEndPoint(IPAddress.Broadcast, Port));
             new Thread(() =>
             {
@@ -80,7 +85,7 @@ namespace DeviceStandIn.Modbus
                     EndPoint sender = new IPEndPoint(IPAddress.Any, 0);
                     int read = socket.ReceiveFrom(buffer, ref sender);
                     var from = (IPEndPoint)sender;
-                    if (read != 6 || buffer[0] != 'E' || buffer[1] != 'S' || buffer[2] != 6 || !IPAddress.IsLoopback(from.Address))
+                    if (read != 6 || buffer[0] != 'E' || buffer[1] != 'S' || buffer[2] != 6 || !(IPAddress.IsLoopback(from.Address) || devices.Any(d => d.TcpAddress == from.Address.ToString())))
                         continue;
 
                     foreach (EnipDevice device in devices)
