@@ -16,9 +16,12 @@ namespace EnipTest
             }
         }
 
+        /// <summary>Scans again; a typed address fills the info tab itself, as setTransport does (the lists do it on selection).</summary>
         private void btUpdate_Click(object sender, EventArgs e)
         {
             scanDevices();
+            if (mainCfg.connect == formConfig.Connect.cbTCP && !mainCfg.autoscan)
+                updateDeviceInfo();
         }
 
         /// <summary>Shows the log window beside the main window, or hides it.</summary>
