@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Belvovex.Common;
 using Belvovex.Common.Selectors;
 using Belvovex.Devices.Common;
@@ -136,10 +134,7 @@ namespace Tests
 
         public ModbusStandIn()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int hidPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int hidPort = StandIn.FreePort();
 
             const string calibration = "\"calibration\": [33024]";
             _standIn = new StandIn("{ \"modbus\": { \"serial\": \"" + _serialPort + "\", \"hidPort\": " + hidPort + ", \"devices\": ["

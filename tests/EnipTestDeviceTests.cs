@@ -4,7 +4,6 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Reflection;
@@ -236,10 +235,7 @@ namespace Tests
         /// </summary>
         private static void Run(object settings, Action<MainForm, StandIn> check, string address = "127.0.0.1")
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int hidPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int hidPort = StandIn.FreePort();
             string dio = string.Join(", ", Enumerable.Range(0, 9).Select(k => "{ 'tu': " + k + " }"))
                 + ", { 'ts': 0, 'follows': 0 }, { 'ts': 1, 'power': 'AC', 'toggle': 1, 'name': 'Door' }, { 'sp': 52, 'mode': 1, 'level': 50010 }";
             using (var device = new StandIn("{ 'modbus': { 'serial': '" + Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + "', 'hidPort': " + hidPort

@@ -73,11 +73,7 @@ namespace Tests
         [Fact]
         public void NoListenerMeansNoDeviceAndClosingNoHandleIsRefusedQuietly()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            Environment.SetEnvironmentVariable(PortVariable, port.ToString());
+            Environment.SetEnvironmentVariable(PortVariable, StandIn.FreePort().ToString());
             try
             {
                 Assert.Empty(GetDevicePaths());

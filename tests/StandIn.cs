@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using Belvovex.Devices.Common;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -50,6 +52,16 @@ namespace Tests
             {
                 controller.Disconnect();
             }
+        }
+
+        /// <summary>A loopback TCP port free at this moment: for a virtual USB listener (WIN32STANDIN_HID_PORT).</summary>
+        internal static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         public void Dispose()

@@ -292,7 +292,7 @@ namespace DeviceStandIn.Modbus
             add(_specialBlocks, AcTsRegister, 8, AcTsVoltages);
             add(_specialBlocks, AuthorizationRegister, 1, () => new[] { (ushort)(Authorized ? 1 : 0) });
             if (Version >= 0x01030005)
-                add(_specialBlocks, DioQualityRegister, 2, () => new[] { (ushort)DioQuality(), (ushort)(DioQuality() >> 16) });
+                add(_specialBlocks, DioQualityRegister, 2, () => { uint quality = DioQuality(); return new[] { (ushort)quality, (ushort)(quality >> 16) }; });
             if (Version >= 0x02000006)
                 add(_specialBlocks, AngleTypeRegister, 1, () => new ushort[] { AngleType });
             add(_specialBlocks, StatisticsRegister, StatisticsLength, Statistics);
