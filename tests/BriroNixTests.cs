@@ -175,7 +175,7 @@ namespace Tests
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            thread.Join();
+            Assert.True(thread.Join(TimeSpan.FromMinutes(1)), "the window hangs");
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();
         }

@@ -22,15 +22,18 @@ namespace Tests
         private const string Password = "1234";
         private static readonly object TcpDirect = new { Connect = 1, AutoScan = 0, IP = "127.0.0.1", Pass = Password };
 
+        /// <summary>A shorter product name after a longer one (the КП after the 2-Eth) still gives its own name and type.</summary>
         [Fact]
-        public void UsbListShowsTheDeviceAndItsInfo()
+        public void UsbListShowsTheDevicesAndTheirInfo()
         {
             Run(new { Connect = 0 }, form =>
             {
-                Assert.Equal("ЭНИП-2 (V2) 2-Eth S/N 140001", Get<ComboBox>(form, "cbDevice").Text);
+                Assert.Equal(new[] { "ЭНИП-2 (V2) 2-Eth S/N 140001", "ЭНИП-2-КП S/N 140002" }, Get<ComboBox>(form, "cbDevice").Items.Cast<string>());
+                Assert.Equal(new[] { 0xE2E2, 0xE203 }, Get<int[]>(form, "deviceIDs"));
                 Assert.Equal("140001", Info(form, "Серийный номер"));
                 Assert.Equal("2.0.0.6", Info(form, "Версия firmware"));
-            });
+            }, more: ", { 'name': 'ЭНИП-2-КП', 'map': 'v2', 'address': 2, 'password': '" + Password + "', 'serial': 140002, 'firmware': '2.0.0.6', "
+                + "'usb': { 'productId': 'E203', 'product': 'ЭНИП-2-КП' } }");
         }
 
         [Fact]
@@ -209,6 +212,22 @@ namespace Tests
             }, address);
         }
 
+        /// <summary>With the log window shown, polling floods it with records; Стоп, queued as a click is, must still stop polling.</summary>
+        [Fact]
+        public void PollingWithTheLogShownStopsOnStop()
+        {
+            Run(TcpDirect, form =>
+            {
+                Click(form, "btLog");
+                Click(form, "btnStartTest");
+                ListBox records = BriroNixTests.Field<ListBox>(Get<log>(form, "app_log"), "lbLog");
+                Until(() => records.Items.Cast<string>().Any(record => record.Contains("Ответ получен")), "log records");
+                Thread.Sleep(2000);
+                form.BeginInvoke(new Action(Get<Button>(form, "btnStartTest").PerformClick));
+                Until(() => Get<Button>(form, "btnStartTest").Text == "Старт", "stopped");
+            });
+        }
+
         [Fact]
         public void ThreeFailedExchangesStopPolling()
         {
@@ -225,15 +244,15 @@ namespace Tests
             });
         }
 
-        private static void Run(object settings, Action<MainForm> check, string address = "127.0.0.1") => Run(settings, (form, device) => check(form), address);
+        private static void Run(object settings, Action<MainForm> check, string address = "127.0.0.1", string more = "") => Run(settings, (form, device) => check(form), address, more);
 
         /// <summary>
         /// Starts one ЭНИП-2 (V2) 2-Eth in the device stand-in, on TCP port 80 of the address with discovery, on the virtual USB
         /// (WIN32STANDIN_HID_PORT set meanwhile) and a serial line, with DIO 1-9 TU 0-8 (no OFF5), 10 a TS following output 1,
         /// 11 an AC TS toggling every second, 12 a setpoint F &gt; 50.01 Hz; then opens the window (closed also when the check fails:
-        /// that ends polling).
+        /// that ends polling). <paramref name="more"/> adds devices to the list.
         /// </summary>
-        private static void Run(object settings, Action<MainForm, StandIn> check, string address = "127.0.0.1")
+        private static void Run(object settings, Action<MainForm, StandIn> check, string address = "127.0.0.1", string more = "")
         {
             int hidPort = StandIn.FreePort();
             string dio = string.Join(", ", Enumerable.Range(0, 9).Select(k => "{ 'tu': " + k + " }"))
@@ -241,7 +260,7 @@ namespace Tests
             using (var device = new StandIn("{ 'modbus': { 'serial': '" + Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + "', 'hidPort': " + hidPort
                 + ", 'devices': [ { 'name': 'ЭНИП-2 (V2) 2-Eth', 'map': 'v2', 'address': 1, 'password': '" + Password + "', 'serial': 140001, "
                 + "'firmware': '2.0.0.6', 'deviceType': 3, 'mac': '02-00-00-00-14-01', 'usb': { 'productId': 'E2E2', 'product': 'ЭНИП-2 (V2) 2-Eth' }, "
-                + "'tcp': { 'address': '" + address + "', 'discoveryId': '4070E20E' }, 'dio': [ " + dio + " ] } ] } }"))
+                + "'tcp': { 'address': '" + address + "', 'discoveryId': '4070E20E' }, 'dio': [ " + dio + " ] }" + more + " ] } }"))
             {
                 Environment.SetEnvironmentVariable("WIN32STANDIN_HID_PORT", hidPort.ToString());
                 try

@@ -37,6 +37,12 @@ namespace EnipTest
             app_log.Top = this.Top;
         }
 
+        /// <summary>Shows or hides the graph settings (anti-aliasing, legend) that Load collapses.</summary>
+        private void btGraphCfg_Click(object sender, EventArgs e)
+        {
+            scGraph.Panel1Collapsed = !scGraph.Panel1Collapsed;
+        }
+
         /// <summary>Paints the point selector's background bitmap (btBac) in the panel's colour, framed, and shows it.</summary>
         private void UpdatePointBack()
         {

@@ -335,6 +335,7 @@ namespace EnipTest
             this.btGraphCfg.Text = "Настройка графика";
             this.btGraphCfg.UseVisualStyleBackColor = true;
             this.btGraphCfg.Visible = false;
+            this.btGraphCfg.Click += new System.EventHandler(this.btGraphCfg_Click);
             // 
             // panel5
             // 

@@ -464,7 +464,7 @@ public class UsbTransport : EnipTest.ITransport
 		            else
 		            	snpost = " S/N Error";		
 					
-					string devicename = Encoding.Unicode.GetString(pchar).Trim('\0');
+					string devicename = Encoding.Unicode.GetString(pchar).Split('\0')[0];
 					
 					aDevicesPath.Add(p);
 					aDevicesInfo.Add(Info);
