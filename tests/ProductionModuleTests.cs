@@ -98,6 +98,20 @@ namespace Tests
                 });
         }
 
+        [Fact]
+        public void CommandRunsWhenItsFunctionIsShownAgain()
+        {
+            using (new StandIn(Settings))
+                WithModule(form =>
+                {
+                    Enmv3Leaf(form, "0000");
+                    Select(form, "ЭНМВ-3", "Калибр. коэффициенты");
+                    Enmv3Leaf(form, "0000");
+                    Click(form, "Прочитать");
+                    Assert.Equal("Конфигурация прочитана", Field<ToolStripItem>(form, "statusLabel").Text);
+                });
+        }
+
         /// <summary>
         /// For each device one function: the value entered in its view is written, the view is
         /// overtyped, and a read brings the written value back from the device.

@@ -106,6 +106,16 @@ namespace BriroNix
         command.Stopped += OnCommandRun;
       }
 
+      protected override void Dispose(bool disposing)
+      {
+        if (disposing)
+        {
+          Command.Started -= OnCommandRun;
+          Command.Stopped -= OnCommandRun;
+        }
+        base.Dispose(disposing);
+      }
+
       private void OnCommandRun(object sender, EventArgs e)
       {
         // Started and Stopped may be raised off the UI thread, so the update is marshalled back to

@@ -64,10 +64,10 @@ namespace Belvovex.Devices.Common
         public void Run(DeviceController controller, Monitor monitor)
         {
             _stopRequested = false;
-            _running = true;
-            Raise(Started);
             try
             {
+                _running = true;
+                Raise(Started);
                 Execute(controller, monitor);
             }
             finally
