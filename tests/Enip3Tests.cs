@@ -77,8 +77,8 @@ namespace Tests
                 StandIn.Run<ReadConfigurationCommand>(phase);
 
                 Assert.Equal(new ushort[] { 11000, 11001, 11002, 9000, 9001, 9002 }, Values(amplitude.Calibration));
-                // Phase coefficients go out one lower and are read back as stored; 0 wraps to 65535.
-                Assert.Equal(new ushort[] { 999, 1000, 1001, 1999, 2000, 65535 }, Values(phase.Calibration));
+                // Phase coefficients go out one lower (0 as 65535) and are read back as written.
+                Assert.Equal(new ushort[] { 1000, 1001, 1002, 2000, 2001, 0 }, Values(phase.Calibration));
             }
         }
 

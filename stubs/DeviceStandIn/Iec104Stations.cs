@@ -200,8 +200,17 @@ namespace DeviceStandIn
         protected override bool? Write(uint code, byte[] data)
         {
             return code == 14 ? WriteCoefficients(data, AmplitudeKey, Amplitude, false)
-                : code == 16 ? WriteCoefficients(data, PhaseKey, Phase, false)
+                : code == 16 ? WritePhase(data)
                 : base.Write(code, data);
+        }
+
+        /// <summary>Phase coefficients come one lower than meant (0 as 65535); the station keeps the meant ones.</summary>
+        private bool WritePhase(byte[] data)
+        {
+            byte[] meant = (byte[])data.Clone();
+            for (int i = 4; i + 1 < meant.Length; i += 2)
+                BitConverter.GetBytes((ushort)(BitConverter.ToUInt16(meant, i) + 1)).CopyTo(meant, i);
+            return WriteCoefficients(meant, PhaseKey, Phase, false);
         }
     }
 
