@@ -24,8 +24,8 @@ namespace Belvovex.Devices.Production.Pdc
         {
             // Throws InvalidCastException for any node that is not a PdcProductionConfigNode.
             this._configNode = (PdcProductionConfigNode)node;
-            this.bindingSource.ReplaceCurrentWith(this._configNode.ViewModel);
             this.platformComboBox.DataSource = this._configNode.ViewModel.Platforms;
+            this.bindingSource.ReplaceCurrentWith(this._configNode.ViewModel);
         }
 
         public override void ResetView()
