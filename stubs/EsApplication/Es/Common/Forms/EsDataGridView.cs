@@ -32,6 +32,13 @@ namespace Es.Common.Forms
             base.OnCellFormatting(e);
             if (IsInactive)
                 e.CellStyle.ApplyStyle(_inactiveCellStyle);
+
+            // With the column headers hidden, Mono paints the first shown row below the grid's top
+            // border yet sizes it as the others, and its text renderer drops a line that does not fit
+            // whole: that pixel is taken from the row's bottom padding.
+            Padding padding = e.CellStyle.Padding;
+            if (e.RowIndex == FirstDisplayedScrollingRowIndex && !ColumnHeadersVisible && padding.Bottom > 0)
+                e.CellStyle.Padding = new Padding(padding.Left, padding.Top, padding.Right, padding.Bottom - 1);
         }
 
         protected override void OnEnter(EventArgs e)
