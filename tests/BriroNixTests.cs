@@ -62,13 +62,14 @@ namespace Tests
                 Field<ToolStripMenuItem>(form, "toggleLogMenuItem").PerformClick();
                 Assert.False(split.Panel2Collapsed);
 
-                // A real double click on the status label, as the status strip receives it.
+                // A real double click on the status label: the window messages the status strip receives
+                // (move, down, up, double click, up).
                 var strip = Field<StatusStrip>(form, "statusStrip");
                 var label = Field<ToolStripItem>(form, "statusLabel");
-                var at = new System.Drawing.Point(label.Bounds.X + 5, label.Bounds.Y + 5);
-                Invoke(strip, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, at.X, at.Y, 0));
-                Invoke(strip, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 2, at.X, at.Y, 0));
-                Invoke(strip, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 2, at.X, at.Y, 0));
+                var at = (IntPtr)((label.Bounds.Y + 5) << 16 | (label.Bounds.X + 5));
+                foreach (int message in new[] { 0x200, 0x201, 0x202, 0x203, 0x202 })
+                    typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(strip, new object[] { Message.Create(strip.Handle, message, (IntPtr)(message & 1), at) });
                 Assert.True(split.Panel2Collapsed);
 
                 var menu = logList.ContextMenuStrip.Items;

@@ -7,7 +7,8 @@ namespace Es.Common
 {
     /// <summary>
     /// A status bar label whose text, unless Permanent, is cleared a few seconds after it was
-    /// set. It reacts to double clicks and keeps its height while empty.
+    /// set. It keeps its height while empty; a double click on it goes to the status bar (Mono
+    /// would raise it on both when the label took double clicks too).
     /// </summary>
     public class StatusLabel : ToolStripStatusLabel
     {
@@ -16,7 +17,6 @@ namespace Es.Common
 
         public StatusLabel()
         {
-            DoubleClickEnabled = true;
             Spring = true;
             TextAlign = ContentAlignment.MiddleLeft;
             _clearTimer.Tick += (s, e) =>
