@@ -123,9 +123,10 @@ namespace DeviceStandIn
 
         /// <summary>
         /// Writes coefficients that follow a 4-byte secret (little-endian) into target, refusing a
-        /// wrong secret or length. A coefficient 0 leaves the stored one as it is when keepOnZero is set.
+        /// wrong secret or length. A coefficient 0 leaves the stored one as it is when keepOnZero is set;
+        /// added is what the sender took off each one (kept modulo 65536).
         /// </summary>
-        protected bool WriteCoefficients(byte[] data, uint key, ushort[] target, bool keepOnZero)
+        protected bool WriteCoefficients(byte[] data, uint key, ushort[] target, bool keepOnZero, int added = 0)
         {
             if (data.Length != 4 + 2 * target.Length || BitConverter.ToUInt32(data, 0) != Secret(SerialNumber, key))
             {
@@ -136,7 +137,7 @@ namespace DeviceStandIn
             {
                 ushort value = BitConverter.ToUInt16(data, 4 + 2 * i);
                 if (value != 0 || !keepOnZero)
-                    target[i] = value;
+                    target[i] = (ushort)(value + added);
             }
             Console.WriteLine("iec104: coefficients of ASDU {0} set to {1}", AsduAddress, string.Join(", ", target));
             return true;
@@ -200,17 +201,9 @@ namespace DeviceStandIn
         protected override bool? Write(uint code, byte[] data)
         {
             return code == 14 ? WriteCoefficients(data, AmplitudeKey, Amplitude, false)
-                : code == 16 ? WritePhase(data)
+                // Phase coefficients come one lower than meant (0 as 65535); the station keeps the meant ones.
+                : code == 16 ? WriteCoefficients(data, PhaseKey, Phase, false, 1)
                 : base.Write(code, data);
-        }
-
-        /// <summary>Phase coefficients come one lower than meant (0 as 65535); the station keeps the meant ones.</summary>
-        private bool WritePhase(byte[] data)
-        {
-            byte[] meant = (byte[])data.Clone();
-            for (int i = 4; i + 1 < meant.Length; i += 2)
-                BitConverter.GetBytes((ushort)(BitConverter.ToUInt16(meant, i) + 1)).CopyTo(meant, i);
-            return WriteCoefficients(meant, PhaseKey, Phase, false);
         }
     }
 
