@@ -44,6 +44,10 @@ namespace Tests
                 + "ЭНМВ(USB,RS-485),ЭНИП-2 (PMU)(Настройка по RS-232,S/N и MAC-адрес,Калибр. коэффициенты,Фазные коэффициенты),"
                 + "ЭНМВ-3(S/N и MAC-адрес,Калибр. коэффициенты),ES PDC)", Tree(module));
             ((IModule)module).Dispose();
+
+            // The same folder written otherwise than the assembly's location still gives the module.
+            string bin = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            new ModuleLoader().LoadDirectory(Path.Combine(bin, "..", Path.GetFileName(bin))).Single().Dispose();
         }
 
         [Fact]

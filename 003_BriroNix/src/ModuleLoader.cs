@@ -88,7 +88,7 @@ namespace BriroNix{
             // A different Location means LoadFrom returned an assembly with the same identity that
             // was already loaded from another file, so its modules are skipped rather than loaded
             // twice.
-            if (assembly.Location == file)
+            if (String.Equals(assembly.Location, Path.GetFullPath(file), StringComparison.OrdinalIgnoreCase))
                 return true;
 
             var message = String.Format("Невозможно загрузить сборку {0} из файла {1}, так она уже загружена из {2}", 
