@@ -106,22 +106,40 @@ namespace Tests
                 });
                 Click(form, "btClearTSLog");
                 Assert.Equal(new object[] { "Журнал ТС пуст" }, Column(log, 0));
+                Assert.Contains("Журнал ТС пуст", Export(form, "btTSExport"));
                 Click(form, "btReadTSLog");
                 Assert.True(log.RowCount < read, log.RowCount + " rows after the clear, " + read + " before");
             });
         }
 
+        /// <summary>Firmware before 2.0.0.6 sends no quality word: its TS log marks no channel invalid.</summary>
+        [Fact]
+        public void TsLogOfOlderFirmwareMarksNoChannelInvalid()
+        {
+            Run(new { Connect = 0 }, form =>
+            {
+                Get<ComboBox>(form, "cbDevice").SelectedIndex = 1;
+                DataGridView log = TsLog(form, 2);
+                Assert.Contains("DIO1 -> ON", Column(log, 1));
+                Assert.DoesNotContain(Column(log, 5), flags => ((string)flags).Contains("DIO Invalid!"));
+            }, more: ", { 'name': 'ЭНИП-2 (V2)', 'map': 'v2', 'address': 2, 'password': '" + Password + "', 'serial': 140002, 'firmware': '2.0.0.5', "
+                + "'usb': { 'productId': 'E202', 'product': 'ЭНИП-2 (V2)' }, 'dio': [ { 'ts': 0, 'toggle': 1 } ] }");
+        }
+
+        /// <summary>Also exported before any read and after the clear, when the grid holds no rows or one column.</summary>
         [Fact]
         public void EventLogIsReadAndCleared()
         {
             Run(TcpDirect, form =>
             {
                 DataGridView log = Get<DataGridView>(form, "dgEventLog");
+                Assert.StartsWith("№;Событие;Метка времени UTC", Export(form, "btEventExport"));
                 Click(form, "btReadEventLog");
                 Assert.Equal(new object[] { "Включение" }, Column(log, 1));
                 Click(form, "btClearEventLog");
                 Click(form, "btReadEventLog");
                 Assert.Equal(new object[] { "Журнал событий пуст" }, Column(log, 0));
+                Assert.Contains("Журнал событий пуст", Export(form, "btEventExport"));
             });
         }
 
@@ -204,6 +222,8 @@ namespace Tests
             Run(Autoscan(), form =>
             {
                 Scan(form);
+                Get<Control>(form, "tbMAC").Text = "";
+                Assert.NotEqual("MAC-адрес записан", Message(form, "btSetMAC"));
                 Get<Control>(form, "tbMAC").Text = "02-00-5E-10-20-30";
                 Assert.Equal("MAC-адрес записан", Message(form, "btSetMAC"));
                 Scan(form);

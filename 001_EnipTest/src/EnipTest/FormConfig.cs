@@ -52,9 +52,10 @@ namespace EnipTest
 				outCfg.connect = Connect.cbTCP;
 				
 			// The placeholder text for "no adapters" must not be saved as an adapter name.
+			// With no list shown (USB, or no search) the saved name stays.
 			if (noInterface) {
 				outCfg.ethInterface = "";
-			} else {
+			} else if (cbInterface.Items.Count > 0) {
 				outCfg.ethInterface = cbInterface.Text;
 			}
 			outCfg.autoscan = cbAutoScan.Checked;

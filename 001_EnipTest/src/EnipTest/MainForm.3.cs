@@ -167,7 +167,7 @@ namespace EnipTest {
 
             sw.Stop();
             lbPointsCnt.Text = "Число точек: 80";
-            lbDrawTime.Text = string.Format("Время отрисовки, мс: {0:0.0}", sw.ElapsedTicks / 1000.0);
+            lbDrawTime.Text = string.Format("Время отрисовки, мс: {0:0.0}", sw.Elapsed.TotalMilliseconds);
             lbMaxValue.Text =  "Максимум:";
             lbMinValue.Text =  "Минимум:";
         }
@@ -475,7 +475,7 @@ namespace EnipTest {
 
             sw.Stop();
             lbPointsCnt.Text = "Число точек: " + Points.Count.ToString();
-            lbDrawTime.Text = string.Format("Время отрисовки, мс: {0:0.0}", sw.ElapsedTicks / 1000.0);
+            lbDrawTime.Text = string.Format("Время отрисовки, мс: {0:0.0}", sw.Elapsed.TotalMilliseconds);
             lbMaxValue.Text = string.Format("Максимум: {0:0.0}", MaxValue);
             lbMinValue.Text = string.Format("Минимум: {0:0.0}", MinValue);
         }

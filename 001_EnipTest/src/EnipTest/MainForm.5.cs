@@ -263,14 +263,14 @@ namespace EnipTest
             oRng.Borders[Excel.XlBordersIndex.xlEdgeRight].LineStyle = Excel.XlLineStyle.xlContinuous;
             oRng.Borders[Excel.XlBordersIndex.xlEdgeTop].LineStyle = Excel.XlLineStyle.xlContinuous;
 
-            toolStripProgressBar1.Maximum = dgEventLog.RowCount-1;
+            toolStripProgressBar1.Maximum = Math.Max(dgEventLog.RowCount-1, 0);
             toolStripProgressBar1.Value = 0;
             toolStripProgressBar1.Visible = true;
 
 
             for (int i = 0; i < dgEventLog.RowCount; i++)
             {
-                for (int j = 0; j < 3; j++)
+                for (int j = 0; j < 3 && j < dgEventLog.ColumnCount; j++)
                 {
                     (oSheet.Cells[i + 2, j + 1] as Excel.Range).Value2 = dgEventLog.Rows[i].Cells[j].Value;
                 }
@@ -328,13 +328,13 @@ namespace EnipTest
             oRng.Borders[Excel.XlBordersIndex.xlEdgeRight].LineStyle = Excel.XlLineStyle.xlContinuous;
             oRng.Borders[Excel.XlBordersIndex.xlEdgeTop].LineStyle = Excel.XlLineStyle.xlContinuous;
 
-            toolStripProgressBar1.Maximum = dgTSLog.RowCount - 1;
+            toolStripProgressBar1.Maximum = Math.Max(dgTSLog.RowCount - 1, 0);
             toolStripProgressBar1.Value = 0;
             toolStripProgressBar1.Visible = true;
 
             for (int i = 0; i < dgTSLog.RowCount; i++)
             {
-                for (int j = 0; j < 6; j++)
+                for (int j = 0; j < 6 && j < dgTSLog.ColumnCount; j++)
                 {
                     (oSheet.Cells[i + 2, j + 1] as Excel.Range).Value2 ="'"+dgTSLog.Rows[i].Cells[j].Value;
                 }
@@ -461,6 +461,7 @@ namespace EnipTest
                     app_log.Left = this.Left + this.Width;
                     app_log.Top = this.Top;
                 }
+                key.Close();
 
             }
             else
@@ -542,6 +543,7 @@ namespace EnipTest
                 // leaves the stored value unchanged.
                 if(tbMAC.BackColor==Color.White)
                     key.SetValue("LastMAC", tbMAC.Text);                            
+                key.Close();
                 
             }
             catch (Exception)

@@ -15,9 +15,17 @@ namespace EnipTest
 			buffer[4] = 0x00;
 			buffer[5] = 0x03;
 			buffer[6] = 0x06; //size
-			// Parse runs outside the try blocks, so empty or non-hex text throws from this handler
-			// before the device is opened.
-			long n = long.Parse(tbMAC.Text.Replace("-", ""), System.Globalization.NumberStyles.HexNumber);
+			// Empty or non-hex text is reported before the device is opened.
+			long n;
+			try
+			{
+				n = long.Parse(tbMAC.Text.Replace("-", ""), System.Globalization.NumberStyles.HexNumber);
+			}
+			catch (Exception exc)
+			{
+				MessageBox.Show(exc.Message,"ENIP Test",MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
 			// The address goes out as three byte pairs, high pair first and low byte first within
 			// each pair: 00-11-22-33-44-55 becomes 11 00 33 22 55 44.
 			buffer[7] = (byte)(n>>32);

@@ -453,7 +453,9 @@ public class UsbTransport : EnipTest.ITransport
 					continue;
 				}
 
-					NativeMethods.HidD_GetProductString(hDevice, pchar, 256);
+					// A failed call leaves no name, not the previous device's.
+					if (!NativeMethods.HidD_GetProductString(hDevice, pchar, 256))
+						Array.Clear(pchar, 0, pchar.Length);
 					
 					DataTable Info = GetInfo();
 					
