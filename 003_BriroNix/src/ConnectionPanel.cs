@@ -139,8 +139,7 @@ namespace BriroNix
 
         protected virtual void OnDefaultActionExpected()
         {
-            var handler = DefaultActionExpected;
-            handler?.Invoke(this, EventArgs.Empty);
+            DefaultActionExpected?.Invoke(this, EventArgs.Empty);
         }
     }
 }

@@ -218,7 +218,7 @@ namespace BriroNix
 				BeginInvoke(new Action(UpdateConnection));
 		}
 
-		public new void Invoke(Action action)
+		public void Invoke(Action action)
 		{
 			base.Invoke(action);
 		}
@@ -413,7 +413,7 @@ namespace BriroNix
 		private void TurnPage()
 		{
 			pageControl.SelectedPage = (modePanel.SelectedMode == Mode.Measuring)
-				? (Page)measurementPage
+				? measurementPage
 				: configPage;
 		}
 
