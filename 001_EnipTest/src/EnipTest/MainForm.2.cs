@@ -770,9 +770,7 @@ namespace EnipTest
 				}
 
 				if (show_graph) {
-					// GraphModeNet is both this delay in milliseconds and the upper bound of the
-					// register graph modes above, so changing it changes both.
-					Thread.Sleep(GraphModeNet);		//ждать ответа минимум 10 мс
+					Thread.Sleep(10);		//ждать ответа минимум 10 мс
 					read_samples();
 				}
 				

@@ -262,13 +262,13 @@ namespace EnipTest {
 
             // The sender's position among buttons selects the output: even positions switch ON,
             // odd ones OFF, and the output number is i / 2 + 1. Example: i = 5 is OFF3.
-            for (i = 0; i < GraphModeNet; i++) {
+            for (i = 0; i < 10; i++) {
                 if (buttons[i] == sender) {
                     break;
                 }
             }
 
-            if (i == GraphModeNet) {
+            if (i == 10) {
                 return;
             }
 
@@ -631,12 +631,12 @@ namespace EnipTest {
             dgTSLog.Update();
 
             int read_count = 0;
-            // Records are fetched GraphModeNet at a time, with the remainder (1 to GraphModeNet
+            // Records are fetched 10 at a time, with the remainder (1 to 10
             // records) in one last request. Example with a batch of 8 and 25 records: 8, 8, 8,
             // then 1. The batch size must not exceed 35 because of the request length check in
             // read_ts_records.
-            while ((count - read_count) > GraphModeNet) {
-                if (!read_ts_records(ts_rec, ref read_count, GraphModeNet)) {
+            while ((count - read_count) > 10) {
+                if (!read_ts_records(ts_rec, ref read_count, 10)) {
                     CloseDevice();
                     return;
                 }

@@ -108,7 +108,7 @@ namespace EnipTest
                 packet[8] = 0;
                 packet[9] = 4;
 
-                if (!WriteModbus(packet, GraphModeNet))
+                if (!WriteModbus(packet, 10))
                 {
                     CloseDevice();
                     return;
@@ -134,7 +134,7 @@ namespace EnipTest
                 // type is in bytes 5-6, milliseconds in 7-8 and seconds in 9-12.
                 eventr.event_type = (UInt16)((UInt16)packet[5] | ((UInt16)packet[6] << 8));
                 eventr.millisecond = (UInt16)((UInt16)packet[7] | ((UInt16)packet[8] << 8)); ;
-                eventr.second = (UInt32)packet[9] | ((UInt32)packet[GraphModeNet] << 8) | ((UInt32)packet[11] << 16) | ((UInt32)packet[12] << 24);
+                eventr.second = (UInt32)packet[9] | ((UInt32)packet[10] << 8) | ((UInt32)packet[11] << 16) | ((UInt32)packet[12] << 24);
                 DateTime ev_time=UtcStart;
                 // Seconds count from UtcStart, so second = 86400 shows UtcStart plus one day. The
                 // millisecond field is read but not shown.
@@ -604,7 +604,7 @@ namespace EnipTest
             packet[7] = (byte)(now >> 24);
             packet[8] = (byte)(now >> 16);
             packet[9] = (byte)(now >> 8);
-            packet[GraphModeNet] = (byte)now;
+            packet[10] = (byte)now;
             packet[11] = (byte)(now_ms >> 8);
             packet[12] = (byte)now_ms;
                                    
@@ -695,7 +695,7 @@ namespace EnipTest
             switch (cbQU.SelectedIndex)
             {
                 case 0:
-                    const_device.U_quant = GraphModeNet;
+                    const_device.U_quant = 10;
                     break;
                 case 1:
                     const_device.U_quant = 20;
@@ -704,7 +704,7 @@ namespace EnipTest
                     const_device.U_quant = 40;
                     break;
                 default:
-                    const_device.U_quant = GraphModeNet;
+                    const_device.U_quant = 10;
                     cbQU.SelectedIndex = 0;
                     break;
             }
@@ -760,7 +760,7 @@ namespace EnipTest
                     break;
                 default:
                     cbQU.SelectedIndex = 0;
-                    const_device.U_quant = GraphModeNet;
+                    const_device.U_quant = 10;
                     break;
             }
             switch (const_device.I_quant)
@@ -809,7 +809,7 @@ namespace EnipTest
                 s += "0-";
             else
             {
-                if (const_device.U_quant == GraphModeNet)
+                if (const_device.U_quant == 10)
                     s += "100-";
                 else if (const_device.U_quant == 20)
                     s += "220-";

@@ -31,7 +31,7 @@ namespace EnipTest
 			buffer[7] = (byte)(n>>32);
 			buffer[8] = (byte)(n>>40);
 			buffer[9] = (byte)(n>>16);
-			buffer[GraphModeNet] = (byte)(n>>24);
+			buffer[10] = (byte)(n>>24);
 			buffer[11] = (byte)n;
 			buffer[12] = (byte)(n>>8);
 			int cnt;
