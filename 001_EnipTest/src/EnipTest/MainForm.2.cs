@@ -23,7 +23,7 @@ namespace EnipTest
 			buff[0] = 1; buff[1] = 0x64;
 			// Each block starts 0x50 = 80 registers after the previous one (0x9c40, 0x9c90, 0x9ce0
 			// or 0x9d30, 0x9d80, 0x9dd0), matching the 80 registers read each time.
-			if (graph_mode == 0)
+			if (graph_mode == GraphModeCurveI)
 			{
 				buff[2] = 0x9c; buff[3] = 0x40;
 			}
@@ -64,7 +64,7 @@ namespace EnipTest
 
 			//запрос второй выборки
 			buff[0] = 1; buff[1] = 0x64;
-			if (graph_mode == 0)
+			if (graph_mode == GraphModeCurveI)
 			{
 				buff[2] = 0x9c; buff[3] = 0x90;
 			}
@@ -100,7 +100,7 @@ namespace EnipTest
 
 			//запрос третьей выборки
 			buff[0] = 1; buff[1] = 0x64;
-			if (graph_mode == 0)
+			if (graph_mode == GraphModeCurveI)
 			{
 				buff[2] = 0x9c; buff[3] = 0xe0;
 			}
@@ -475,7 +475,7 @@ namespace EnipTest
 			}
 			statistic.adc_error_cnt = v;
 
-			if (graph_mode == 10)
+			if (graph_mode == GraphModeNet)
 			{
 				//добавление точек к графику трафика
 				DateTime nw = DateTime.Now;
@@ -718,33 +718,33 @@ namespace EnipTest
 				// Modes 2..9 store raw register values, and K below converts them with the same
 				// factor as the matching fields. Modes 5, 6 and 9 are read signed, the rest
 				// unsigned.
-				if (graph_mode > 1 && graph_mode < GraphModeNet)
+				if (graph_mode > GraphModeCurveU && graph_mode < GraphModeNet)
 				{
 					switch(graph_mode)
 					{
-						case 2: v[0] = Transform.ToUshort(buf, 3); v[1] = Transform.ToUshort(buf, 5); v[2] = Transform.ToUshort(buf, 7); v[3] = Transform.ToUshort(buf, 9); break;
-						case 3: v[0] = Transform.ToUshort(buf, 11); v[1] = Transform.ToUshort(buf, 13); v[2] = Transform.ToUshort(buf, 15); v[3] = Transform.ToUshort(buf, 17); break;
-						case 4: v[0] = Transform.ToUshort(buf, 19); v[1] = Transform.ToUshort(buf, 21); v[2] = Transform.ToUshort(buf, 23); v[3] = Transform.ToUshort(buf, 25); break;
-						case 5: v[0] = Transform.ToShort(buf, 27); v[1] = Transform.ToShort(buf, 29); v[2] = Transform.ToShort(buf, 31); v[3] = Transform.ToShort(buf, 33); break;
-						case 6: v[0] = Transform.ToShort(buf, 35); v[1] = Transform.ToShort(buf, 37); v[2] = Transform.ToShort(buf, 39); v[3] = Transform.ToShort(buf, 41); break;
-						case 7: v[0] = Transform.ToUshort(buf, 43); v[1] = Transform.ToUshort(buf, 45); v[2] = Transform.ToUshort(buf, 47); v[3] = Transform.ToUshort(buf, 49); break;
-						case 8: v[0] = Transform.ToUshort(buf, 107); v[1] = v[0]; v[2] = v[0]; v[3] = v[0]; break;
-						case 9: v[0] = Transform.ToShort(buf, 157); v[1] = v[0]; v[2] = v[0]; v[3] = v[0]; break;
+						case GraphModeU: v[0] = Transform.ToUshort(buf, 3); v[1] = Transform.ToUshort(buf, 5); v[2] = Transform.ToUshort(buf, 7); v[3] = Transform.ToUshort(buf, 9); break;
+						case GraphModeUl: v[0] = Transform.ToUshort(buf, 11); v[1] = Transform.ToUshort(buf, 13); v[2] = Transform.ToUshort(buf, 15); v[3] = Transform.ToUshort(buf, 17); break;
+						case GraphModeI: v[0] = Transform.ToUshort(buf, 19); v[1] = Transform.ToUshort(buf, 21); v[2] = Transform.ToUshort(buf, 23); v[3] = Transform.ToUshort(buf, 25); break;
+						case GraphModeP: v[0] = Transform.ToShort(buf, 27); v[1] = Transform.ToShort(buf, 29); v[2] = Transform.ToShort(buf, 31); v[3] = Transform.ToShort(buf, 33); break;
+						case GraphModeQ: v[0] = Transform.ToShort(buf, 35); v[1] = Transform.ToShort(buf, 37); v[2] = Transform.ToShort(buf, 39); v[3] = Transform.ToShort(buf, 41); break;
+						case GraphModeS: v[0] = Transform.ToUshort(buf, 43); v[1] = Transform.ToUshort(buf, 45); v[2] = Transform.ToUshort(buf, 47); v[3] = Transform.ToUshort(buf, 49); break;
+						case GraphModeF: v[0] = Transform.ToUshort(buf, 107); v[1] = v[0]; v[2] = v[0]; v[3] = v[0]; break;
+						case GraphModeT: v[0] = Transform.ToShort(buf, 157); v[1] = v[0]; v[2] = v[0]; v[3] = v[0]; break;
 					}
 					Points.A[Points.Index] = v[0];
 					Points.B[Points.Index] = v[1];
 					Points.C[Points.Index] = v[2];
 					Points.S[Points.Index] = v[3];
 					Points.Time[Points.Index] = DateTime.Now;
-					if (graph_mode == 2 || graph_mode == 3) Points.K = (float)mnU;
-					else if (graph_mode == 4) Points.K = (float)mnI;
-					else if (graph_mode >= 5 && graph_mode <= 7) Points.K = (float)mnP;
-					else if (graph_mode == 8) Points.K = 0.001f;
-					else if (graph_mode == 9) Points.K = 0.1f;
+					if (graph_mode == GraphModeU || graph_mode == GraphModeUl) Points.K = (float)mnU;
+					else if (graph_mode == GraphModeI) Points.K = (float)mnI;
+					else if (graph_mode >= GraphModeP && graph_mode <= GraphModeS) Points.K = (float)mnP;
+					else if (graph_mode == GraphModeF) Points.K = 0.001f;
+					else if (graph_mode == GraphModeT) Points.K = 0.1f;
 
 					// Mode 9 advances the ring only every 5 s. In between, each cycle overwrites
 					// the same slot, so the newest reading is kept.
-					if (graph_mode == 9)
+					if (graph_mode == GraphModeT)
 					{
 						TimeSpan dd = DateTime.Now.Subtract(gTimer);
 						if (dd.TotalMilliseconds >= 5 * 1000)

@@ -81,7 +81,7 @@ namespace EnipTest {
                 tChart1.Series[7].Active = false;
                 tChart1.Series[8].Active = false;
                 tChart1.Series[9].Active = false;
-                if (graph_mode == 0) {
+                if (graph_mode == GraphModeCurveI) {
                     tChart1.Series[1].Title = "Ia";
                     tChart1.Series[2].Title = "Ib";
                     tChart1.Series[3].Title = "Ic";
@@ -187,7 +187,7 @@ namespace EnipTest {
                 tChart1.Series[3].Active = false;
                 tChart1.Series[8].Active = false;
                 tChart1.Series[9].Active = false;
-                if (graph_mode == 8) {
+                if (graph_mode == GraphModeF) {
                     tChart1.Series[0].Active = true;
                     // In frequency mode series 0 is a reference line at 50; it is extended to the
                     // drawn time range on each redraw.
@@ -201,14 +201,14 @@ namespace EnipTest {
                 Points.Count = 0;
 
                 switch (graph_mode) {
-                    case 2: tChart1.Series[4].Title = "Ua, В"; tChart1.Series[5].Title = "Ub, В"; tChart1.Series[6].Title = "Uc, В"; tChart1.Series[7].Title = "Uср, В"; break;
-                    case 3: tChart1.Series[4].Title = "Uab, В"; tChart1.Series[5].Title = "Ubc, В"; tChart1.Series[6].Title = "Uca, В"; tChart1.Series[7].Title = "Ulср, В"; break;
-                    case 4: tChart1.Series[4].Title = "Ia, А"; tChart1.Series[5].Title = "Ib, А"; tChart1.Series[6].Title = "Ic, А"; tChart1.Series[7].Title = "Iср, А"; break;
-                    case 5: tChart1.Series[4].Title = "Pa, Вт"; tChart1.Series[5].Title = "Pb, Вт"; tChart1.Series[6].Title = "Pc, Вт"; tChart1.Series[7].Title = "Pсум, Вт"; break;
-                    case 6: tChart1.Series[4].Title = "Qa, Вар"; tChart1.Series[5].Title = "Qb, Вар"; tChart1.Series[6].Title = "Qc, Вар"; tChart1.Series[7].Title = "Qсум, Вар"; break;
-                    case 7: tChart1.Series[4].Title = "Sa, ВА"; tChart1.Series[5].Title = "Sb, ВА"; tChart1.Series[6].Title = "Sc, ВА"; tChart1.Series[7].Title = "Sсум, ВА"; break;
-                    case 8: tChart1.Series[7].Title = "F, Гц"; break;
-                    case 9: tChart1.Series[7].Title = "T, °C"; break;
+                    case GraphModeU: tChart1.Series[4].Title = "Ua, В"; tChart1.Series[5].Title = "Ub, В"; tChart1.Series[6].Title = "Uc, В"; tChart1.Series[7].Title = "Uср, В"; break;
+                    case GraphModeUl: tChart1.Series[4].Title = "Uab, В"; tChart1.Series[5].Title = "Ubc, В"; tChart1.Series[6].Title = "Uca, В"; tChart1.Series[7].Title = "Ulср, В"; break;
+                    case GraphModeI: tChart1.Series[4].Title = "Ia, А"; tChart1.Series[5].Title = "Ib, А"; tChart1.Series[6].Title = "Ic, А"; tChart1.Series[7].Title = "Iср, А"; break;
+                    case GraphModeP: tChart1.Series[4].Title = "Pa, Вт"; tChart1.Series[5].Title = "Pb, Вт"; tChart1.Series[6].Title = "Pc, Вт"; tChart1.Series[7].Title = "Pсум, Вт"; break;
+                    case GraphModeQ: tChart1.Series[4].Title = "Qa, Вар"; tChart1.Series[5].Title = "Qb, Вар"; tChart1.Series[6].Title = "Qc, Вар"; tChart1.Series[7].Title = "Qсум, Вар"; break;
+                    case GraphModeS: tChart1.Series[4].Title = "Sa, ВА"; tChart1.Series[5].Title = "Sb, ВА"; tChart1.Series[6].Title = "Sc, ВА"; tChart1.Series[7].Title = "Sсум, ВА"; break;
+                    case GraphModeF: tChart1.Series[7].Title = "F, Гц"; break;
+                    case GraphModeT: tChart1.Series[7].Title = "T, °C"; break;
                 }
 
                 tChart1.Axes.Left.Maximum = MaxValue;
@@ -220,17 +220,17 @@ namespace EnipTest {
                 tChart1.Axes.Bottom.Labels.Style = AxisLabelStyle.Value;
                 tChart1.Axes.Bottom.Labels.DateTimeFormat = "HH:mm:ss";
                 tChart1.Axes.Left.Labels.Style = AxisLabelStyle.Value;
-                if (graph_mode >= 2 && graph_mode <= 3) {
+                if (graph_mode >= GraphModeU && graph_mode <= GraphModeUl) {
                 tChart1.Axes.Left.Labels.ValueFormat = "0.00";
                  } else
-                    if (graph_mode == 4 || graph_mode == 8) {
+                    if (graph_mode == GraphModeI || graph_mode == GraphModeF) {
                         tChart1.Axes.Left.Labels.ValueFormat = "0.000";
 
                     } else 
-                        if (graph_mode >= 5 && graph_mode <= 7) {
+                        if (graph_mode >= GraphModeP && graph_mode <= GraphModeS) {
                             tChart1.Axes.Left.Labels.ValueFormat = "0.0";
                         }  else
-                            if (graph_mode == 9) {
+                            if (graph_mode == GraphModeT) {
                                 tChart1.Axes.Left.Labels.ValueFormat = "0.0";
                             }
 
@@ -257,19 +257,19 @@ namespace EnipTest {
             tChart1.Series[5].BeginUpdate();
             tChart1.Series[6].BeginUpdate();
             tChart1.Series[7].BeginUpdate();
-            if (graph_mode == 8)
+            if (graph_mode == GraphModeF)
                 tChart1.Series[0].BeginUpdate();
 
             // Frequency and temperature modes show only series 7.
-            tChart1.Series[4].Active = cbGraphA.Checked && graph_mode != 8 && graph_mode != 9;
-            tChart1.Series[5].Active = cbGraphB.Checked && graph_mode != 8 && graph_mode != 9;
-            tChart1.Series[6].Active = cbGraphC.Checked && graph_mode != 8 && graph_mode != 9;
-            tChart1.Series[7].Active = cbGraphSumm.Checked || graph_mode == 8 || graph_mode == 9;
+            tChart1.Series[4].Active = cbGraphA.Checked && graph_mode != GraphModeF && graph_mode != GraphModeT;
+            tChart1.Series[5].Active = cbGraphB.Checked && graph_mode != GraphModeF && graph_mode != GraphModeT;
+            tChart1.Series[6].Active = cbGraphC.Checked && graph_mode != GraphModeF && graph_mode != GraphModeT;
+            tChart1.Series[7].Active = cbGraphSumm.Checked || graph_mode == GraphModeF || graph_mode == GraphModeT;
             tChart1.Series[4].Clear();
             tChart1.Series[5].Clear();
             tChart1.Series[6].Clear();
             tChart1.Series[7].Clear();
-            if (graph_mode == 8)
+            if (graph_mode == GraphModeF)
                 tChart1.Series[0].Clear();
 
             graph_interval = GraphInterval;
@@ -367,7 +367,7 @@ namespace EnipTest {
             tChart1.Series[5].Add(x, y2);
             tChart1.Series[6].Add(x, y3);
             tChart1.Series[7].Add(x, y4);
-            if (graph_mode == 8 && x.Length != 0) {
+            if (graph_mode == GraphModeF && x.Length != 0) {
                 tChart1.Series[0].Add(x[0], 50);
                 tChart1.Series[0].Add(x[x.Length - 1], 50);
             }
@@ -440,7 +440,7 @@ namespace EnipTest {
                 curr_min = tChart1.Series[7].MinYValue();
 
             double delta = 0.02;
-            if (graph_mode == 8)
+            if (graph_mode == GraphModeF)
                 delta = 0.001;
 
             // Hysteresis: the bound grows at once to the new extreme plus delta * 100, but shrinks
@@ -470,7 +470,7 @@ namespace EnipTest {
             tChart1.Series[5].EndUpdate();
             tChart1.Series[6].EndUpdate();
             tChart1.Series[7].EndUpdate();
-            if (graph_mode == 8)
+            if (graph_mode == GraphModeF)
                 tChart1.Series[0].EndUpdate();
 
             sw.Stop();

@@ -198,7 +198,7 @@ namespace EnipTest {
                 // Modes 2 up to GraphModeNet - 1 use draw_graph, and GraphModeNet shows link
                 // statistics. These charts keep updating while stopped; the text and the mode 0-1
                 // curve do not.
-                if (graph_mode > 1 && graph_mode < GraphModeNet) {
+                if (graph_mode > GraphModeCurveU && graph_mode < GraphModeNet) {
                     draw_graph();
                 } else if (graph_mode == GraphModeNet) {
                     draw_net_stat();
@@ -209,11 +209,11 @@ namespace EnipTest {
 
             print_data();
 
-            if (show_graph && graph_mode < 2) {
+            if (show_graph && graph_mode < GraphModeU) {
                 draw_curve();
             }
 
-            if ((graph_mode > 1) && (graph_mode < GraphModeNet)) {
+            if ((graph_mode > GraphModeCurveU) && (graph_mode < GraphModeNet)) {
                 draw_graph();
             } else if (graph_mode == GraphModeNet) {
                 draw_net_stat();
