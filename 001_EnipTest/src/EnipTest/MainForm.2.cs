@@ -189,7 +189,7 @@ namespace EnipTest
 			//новые устройства
 			if (device.softVer >= 0x01030005ul)
 			{
-				for (int k = 0; k < 32; k++)
+				for (int k = 0; k < DIO_COUNT; k++)
 				{
 					//запрос
 					buf[0] = 1; buf[1] = 0x14;
@@ -352,7 +352,7 @@ namespace EnipTest
 			val |= (ulong)buf[3] << 8;
 			val |= (ulong)buf[6] << 16;
 			val |= (ulong)buf[5] << 24;
-			for (i = 0; i < 32; i++)
+			for (i = 0; i < DIO_COUNT; i++)
 			{
 				// Bit i sets the quality of entry i to 1 or 0, and state is left as it was.
 				newDIOState[i].quality = ((val & ((ulong)1 << i)) != 0 ? 1 : 0);
@@ -844,7 +844,7 @@ namespace EnipTest
 				
 				//подготовка к опросу
 				int i;
-                for (i = 0; i < 32; i++)
+                for (i = 0; i < DIO_COUNT; i++)
                 {
 	                foreach (DataGridViewCell cl in dgDIO.Rows[i].Cells)
 	                {
@@ -868,7 +868,7 @@ namespace EnipTest
                 
                 //чтение параметров настройки
                 read_dio_config();
-                for (i = 0; i < 32; i++)
+                for (i = 0; i < DIO_COUNT; i++)
                 {
 	                dgDIO.Rows[i].Cells[4].Value = diocfg[i].control.description;
 	                DataGridViewCell cl = dgDIO.Rows[i].Cells[1];

@@ -95,9 +95,9 @@ namespace EnipTest
         /// <summary>
         /// 32 entries, one per row of dgDIO.
         /// </summary>
-        public DIO.TDIOState[] lastDIOState = new DIO.TDIOState[32];
-        public DIO.TDIOState[] newDIOState = new DIO.TDIOState[32];
-        public DIO.TDIOConfig[] diocfg = new DIO.TDIOConfig[32];
+        public DIO.TDIOState[] lastDIOState = new DIO.TDIOState[DIO_COUNT];
+        public DIO.TDIOState[] newDIOState = new DIO.TDIOState[DIO_COUNT];
+        public DIO.TDIOConfig[] diocfg = new DIO.TDIOConfig[DIO_COUNT];
 
         /// <summary>
         /// 0x780 by 0x20 is 1920 by 32 pixels.
@@ -323,7 +323,7 @@ namespace EnipTest
             dgEventLog.SortCompare += new DataGridViewSortCompareEventHandler(dgEventSortCompare);
             // These 32 rows match the 32-entry DIO arrays. Row i shows i + 1, and even indexes are
             // shaded.
-            for (int i = 0; i < 32; i++)
+            for (int i = 0; i < DIO_COUNT; i++)
             {
                 dgDIO.Rows.Add();
                 dgDIO.Rows[i].Cells[0].Value = (i + 1).ToString();
@@ -841,7 +841,7 @@ namespace EnipTest
                         // by one makes pairs share a number: the 1st and 2nd enabled TU entries
                         // are TU1, and the 3rd and 4th are TU2. Disabled entries and entries of
                         // other kinds do not shift the numbering.
-                        for (int i = 0; i < 32; i++)
+                        for (int i = 0; i < DIO_COUNT; i++)
                         {
                             if (diocfg[i].control.enabled != 0)
                             {
