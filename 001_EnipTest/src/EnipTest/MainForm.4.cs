@@ -409,7 +409,7 @@ namespace EnipTest {
                 }
             }
 
-            if (WriteModbus(buff, (byte)len) == false) {
+            if (WriteModbus(buff, len) == false) {
                 return false;
             }
 
@@ -493,15 +493,15 @@ namespace EnipTest {
                     // Newer firmware puts the ID in bits 0-2 of the first byte and the index in
                     // bits 3-7. The second byte holds the three flags in bits 0-2 and reserv in
                     // bits 3-7.
-                    rec[j].ID = (int)(buff[i] & 0x07);
-                    rec[j].index = (int)(buff[i] >> 3);
+                    rec[j].ID = buff[i] & 0x07;
+                    rec[j].index = buff[i] >> 3;
                     i++;
 
                     rec[j].flagOFF = ((buff[i] & 0x01) == 0) ? 0 : 1;
                     rec[j].flagExtUnsync = ((buff[i] & 0x02) == 0) ? 0 : 1;
                     rec[j].flagExtNoTime = ((buff[i] & 0x04) == 0) ? 0 : 1;
 
-                    rec[j].reserv = (int)(buff[i] >> 3);
+                    rec[j].reserv = buff[i] >> 3;
                     i++;
                 }
 

@@ -917,7 +917,7 @@ namespace EnipTest
                             }
                             else
                             {
-                                ssm = " " + name[(int)diocfg[index].sp.mode];
+                                ssm = " " + name[diocfg[index].sp.mode];
                             }
                         }
                         return "Setpoint" + sss + ssm;

@@ -353,7 +353,7 @@ namespace EnipTest
 			devid = devid * 256 + buf[6];
 
 			// Replies with any other id are dropped.
-			switch ((uint)(devid))
+			switch (devid)
 			{
 				case 0x32F2E202:
 					rec.DevName = "ЭНИП-2 (V2)";
