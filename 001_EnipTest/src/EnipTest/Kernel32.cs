@@ -26,13 +26,13 @@ namespace EnipTest
         /// </summary>
         public static IntPtr CreateFile(String path)
         {
-			uint attributes = GENERIC_READ | GENERIC_WRITE;
+			uint desiredAccess = GENERIC_READ | GENERIC_WRITE;
 			// With share mode 0, a second open of the same path fails while this handle is held.
 			uint shareMode = 0; // Not shared.
-			uint flags = OPEN_EXISTING;
+			uint creationDisposition = OPEN_EXISTING;
 
 			IntPtr result = NativeMethods.CreateFile(path,
-			attributes, shareMode, IntPtr.Zero, flags, 0, IntPtr.Zero);
+			desiredAccess, shareMode, IntPtr.Zero, creationDisposition, 0, IntPtr.Zero);
 			Win32.ThrowLastErrorException();
             return result;
         }
