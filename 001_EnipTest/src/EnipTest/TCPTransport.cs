@@ -84,8 +84,7 @@ namespace EnipTest
 				}
 				else
 				{
-					string name = devicePath;
-					ar = client.BeginConnect(name, 80, null, null);
+					ar = client.BeginConnect(devicePath, 80, null, null);
 				}
 
 				// The wait result is not used. Connected still being false after 1 s is what
