@@ -84,8 +84,7 @@ namespace EnipTest
 				}
 				else
 				{
-					string name = devicePath;
-					ar = client.BeginConnect(name, 80, null, null);
+					ar = client.BeginConnect(devicePath, 80, null, null);
 				}
 
 				// The wait result is not used. Connected still being false after 1 s is what
@@ -353,7 +352,7 @@ namespace EnipTest
 			devid = devid * 256 + buf[6];
 
 			// Replies with any other id are dropped.
-			switch ((uint)(devid))
+			switch (devid)
 			{
 				case 0x32F2E202:
 					rec.DevName = "ЭНИП-2 (V2)";

@@ -198,7 +198,7 @@ namespace EnipTest {
                 // Modes 2 up to GraphModeNet - 1 use draw_graph, and GraphModeNet shows link
                 // statistics. These charts keep updating while stopped; the text and the mode 0-1
                 // curve do not.
-                if (graph_mode > 1 && graph_mode < GraphModeNet) {
+                if (graph_mode > GraphModeCurveU && graph_mode < GraphModeNet) {
                     draw_graph();
                 } else if (graph_mode == GraphModeNet) {
                     draw_net_stat();
@@ -209,11 +209,11 @@ namespace EnipTest {
 
             print_data();
 
-            if (show_graph && graph_mode < 2) {
+            if (show_graph && graph_mode < GraphModeU) {
                 draw_curve();
             }
 
-            if ((graph_mode > 1) && (graph_mode < GraphModeNet)) {
+            if ((graph_mode > GraphModeCurveU) && (graph_mode < GraphModeNet)) {
                 draw_graph();
             } else if (graph_mode == GraphModeNet) {
                 draw_net_stat();
@@ -262,13 +262,13 @@ namespace EnipTest {
 
             // The sender's position among buttons selects the output: even positions switch ON,
             // odd ones OFF, and the output number is i / 2 + 1. Example: i = 5 is OFF3.
-            for (i = 0; i < GraphModeNet; i++) {
+            for (i = 0; i < 10; i++) {
                 if (buttons[i] == sender) {
                     break;
                 }
             }
 
-            if (i == GraphModeNet) {
+            if (i == 10) {
                 return;
             }
 
@@ -409,7 +409,7 @@ namespace EnipTest {
                 }
             }
 
-            if (WriteModbus(buff, (byte)len) == false) {
+            if (WriteModbus(buff, len) == false) {
                 return false;
             }
 
@@ -493,15 +493,15 @@ namespace EnipTest {
                     // Newer firmware puts the ID in bits 0-2 of the first byte and the index in
                     // bits 3-7. The second byte holds the three flags in bits 0-2 and reserv in
                     // bits 3-7.
-                    rec[j].ID = (int)(buff[i] & 0x07);
-                    rec[j].index = (int)(buff[i] >> 3);
+                    rec[j].ID = buff[i] & 0x07;
+                    rec[j].index = buff[i] >> 3;
                     i++;
 
                     rec[j].flagOFF = ((buff[i] & 0x01) == 0) ? 0 : 1;
                     rec[j].flagExtUnsync = ((buff[i] & 0x02) == 0) ? 0 : 1;
                     rec[j].flagExtNoTime = ((buff[i] & 0x04) == 0) ? 0 : 1;
 
-                    rec[j].reserv = (int)(buff[i] >> 3);
+                    rec[j].reserv = buff[i] >> 3;
                     i++;
                 }
 
@@ -631,12 +631,12 @@ namespace EnipTest {
             dgTSLog.Update();
 
             int read_count = 0;
-            // Records are fetched GraphModeNet at a time, with the remainder (1 to GraphModeNet
+            // Records are fetched 10 at a time, with the remainder (1 to 10
             // records) in one last request. Example with a batch of 8 and 25 records: 8, 8, 8,
             // then 1. The batch size must not exceed 35 because of the request length check in
             // read_ts_records.
-            while ((count - read_count) > GraphModeNet) {
-                if (!read_ts_records(ts_rec, ref read_count, GraphModeNet)) {
+            while ((count - read_count) > 10) {
+                if (!read_ts_records(ts_rec, ref read_count, 10)) {
                     CloseDevice();
                     return;
                 }
