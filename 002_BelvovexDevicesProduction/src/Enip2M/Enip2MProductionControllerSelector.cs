@@ -84,17 +84,17 @@ namespace Belvovex.Devices.Production.Enip2M
 
             // One connection selector per transport, each shared by all three controllers for that
             // transport.
-            var serial = new Enip2MHidConnectionSelector();
-            var hid = new Enip2MSerialConnectionSelector();
+            var hid = new Enip2MHidConnectionSelector();
+            var serial = new Enip2MSerialConnectionSelector();
 
             // Each config node is passed to both its USB and its RS-485 controller, so switching
             // transport keeps the values being edited.
-            var productionHid = new Enip2MProductionUsbController(serial, _productionConfigNode);
-            var productionSerial = new Enip2MProductionSerialController(hid, _productionConfigNode);
-            var macAddressHid = new Enip2MMacAddressUsbController(serial, _macAddressConfigNode);
-            var macAddressSerial = new Enip2MMacAddressSerialController(hid, _macAddressConfigNode);
-            var calibrationHid = new Enip2MCalibrationUsbController(serial, _calibrationConfigNode);
-            var calibrationSerial = new Enip2MCalibrationSerialController(hid, _calibrationConfigNode);
+            var productionHid = new Enip2MProductionUsbController(hid, _productionConfigNode);
+            var productionSerial = new Enip2MProductionSerialController(serial, _productionConfigNode);
+            var macAddressHid = new Enip2MMacAddressUsbController(hid, _macAddressConfigNode);
+            var macAddressSerial = new Enip2MMacAddressSerialController(serial, _macAddressConfigNode);
+            var calibrationHid = new Enip2MCalibrationUsbController(hid, _calibrationConfigNode);
+            var calibrationSerial = new Enip2MCalibrationSerialController(serial, _calibrationConfigNode);
 
             AddOption(new Selector("Модификация",
                 new ProductionControllerSelector("USB", productionHid),
