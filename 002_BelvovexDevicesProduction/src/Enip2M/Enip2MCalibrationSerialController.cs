@@ -20,7 +20,7 @@ namespace Belvovex.Devices.Production.Enip2M
         public Enip2MCalibrationSerialController(Enip2MSerialConnectionSelector connectionSelector, ConfigNode configNode)
             : base(connectionSelector, configNode)
         {
-            _calibrationConfigNode = (Enip2MCalibrationConfigNode)(object)configNode;
+            _calibrationConfigNode = (Enip2MCalibrationConfigNode)configNode;
         }
 
         public override DeviceDescription ReadDescription(Monitor monitor)

@@ -19,7 +19,7 @@ namespace Belvovex.Devices.Production.Enip2M
         public Enip2MCalibrationUsbController(Enip2MHidConnectionSelector connectionSelector, ConfigNode configNode)
             : base(connectionSelector, configNode)
         {
-                _calibrationConfigNode = (Enip2MCalibrationConfigNode)(object) configNode;
+                _calibrationConfigNode = (Enip2MCalibrationConfigNode)configNode;
         }
 
         #region Overrides of Enip2MControllerBase

@@ -19,7 +19,7 @@ namespace Belvovex.Devices.Production.Enip2M
         {
             // The node must be an Enip2MMacAddressConfigNode; any other node type throws
             // InvalidCastException.
-            _macAddressConfigNode = (Enip2MMacAddressConfigNode)(object)configNode;
+            _macAddressConfigNode = (Enip2MMacAddressConfigNode)configNode;
         }
 
         public override void ReadConfiguration()

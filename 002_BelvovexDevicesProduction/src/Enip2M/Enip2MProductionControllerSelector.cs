@@ -18,8 +18,7 @@ namespace Belvovex.Devices.Production.Enip2M
         private Enip2MCalibrationConfigNode _calibrationConfigNode;
 
         /// <summary>
-        /// Each get builds a new snapshot from the three nodes. The casts assume the nodes hold the
-        /// production configuration and calibration types.
+        /// Each get builds a new snapshot from the three nodes.
         /// </summary>
         public Enip2MPersistentConfiguration Configuration
         {
@@ -28,8 +27,8 @@ namespace Belvovex.Devices.Production.Enip2M
                 return new Enip2MPersistentConfiguration()
                 {
                     MacAddress = _macAddressConfigNode.MacAddress.ToString(),
-                    Production = (Enip2MProductionConfiguration)_productionConfigNode.Configuration,
-                    Calibration = (Enip2MCalibration) _calibrationConfigNode.Calibration
+                    Production = _productionConfigNode.Configuration,
+                    Calibration = _calibrationConfigNode.Calibration
                 };
             }
             // The nodes must already exist when this runs, so the constructor creates them before

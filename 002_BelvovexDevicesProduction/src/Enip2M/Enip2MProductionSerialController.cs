@@ -18,7 +18,7 @@ namespace Belvovex.Devices.Production.Enip2M
         public Enip2MProductionSerialController(Enip2MSerialConnectionSelector connectionSelector, ConfigNode configNode)
             : base(connectionSelector, configNode)
          {
-             _productionConfigNode = (Enip2MProductionConfigNode)(object)configNode;
+             _productionConfigNode = (Enip2MProductionConfigNode)configNode;
          }
 
         public override void ReadConfiguration()

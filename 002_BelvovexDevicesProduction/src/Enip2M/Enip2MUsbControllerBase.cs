@@ -32,7 +32,7 @@ namespace Belvovex.Devices.Production.Enip2M
             {
                 DevicePath = _connectionSelector.DevicePath
             };
-            ((EnipHidProvider)_provider).SetConnection(connection);
+            _provider.SetConnection(connection);
             // The password comes from the selector, so it is set again on each connection.
             _enip2M.Password = _connectionSelector.Password;
         }

@@ -23,7 +23,7 @@ namespace Belvovex.Devices.Production.Enmv
             _provider = new EnipHidProvider();
             // The node must be an EnmvMacAddressConfigNode; any other node type throws
             // InvalidCastException here.
-            _macAddressConfigNode = (EnmvMacAddressConfigNode)(object)configNode;
+            _macAddressConfigNode = (EnmvMacAddressConfigNode)configNode;
             _connectionSelector = connectionSelector;
             Initialize(_provider, connectionSelector, configNode);
         }
@@ -34,7 +34,7 @@ namespace Belvovex.Devices.Production.Enmv
             {
                 DevicePath = _connectionSelector.DevicePath
             };
-            ( (EnipHidProvider)_provider).SetConnection(connection);
+            _provider.SetConnection(connection);
             // The password is copied on every SetConnection call, so a change in the selector
             // takes effect on the next connection.
             _enmv.Password = _connectionSelector.Password;

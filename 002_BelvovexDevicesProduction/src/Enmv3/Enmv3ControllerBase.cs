@@ -33,7 +33,7 @@ namespace Belvovex.Devices.Production.Enmv3
             _connection = new TcpIPConnection
             {
                 IPAddress = _connectionSelector.IPAddress,
-                Port = (int)_connectionSelector.Port
+                Port = _connectionSelector.Port
             };
 
             _enmv3.SetConnection(_connection);
