@@ -27,11 +27,10 @@ namespace Belvovex.Devices.Production.Enmv
         {
             get
             {
-                var result = new EnmvPersistentConfiguration()
+                return new EnmvPersistentConfiguration()
                 {
                     MacAddress = _productionConfigNode.MacAddress.ToString()
                 };
-                return result;
             }
             set
             {

@@ -35,9 +35,8 @@ namespace Belvovex.Devices.Production.Enmv3
         public Enmv3Calibration ReadCalibration()
         {
             var asdu = SendRequestAndReadReply(COT.Request, Enmv3Request.ReadCalibration);
-            var calibration = Enmv3Calibration.FromByteArray(asdu.Data);
 
-            return calibration;
+            return Enmv3Calibration.FromByteArray(asdu.Data);
         }
 
         public void WriteCalibration(Enmv3Calibration calibration)
