@@ -16,7 +16,7 @@ namespace Belvovex.Devices.Production.Enmv
     public class EnmvProductionControllerSelector : DeviceControllerSelector, IDisposable
     {
         #region Private Members
-        EnmvMacAddressConfigNode _productionConfigNode;
+        EnmvMacAddressConfigNode _macAddressConfigNode;
         #endregion
 
         /// <summary>
@@ -29,21 +29,21 @@ namespace Belvovex.Devices.Production.Enmv
             {
                 return new EnmvPersistentConfiguration()
                 {
-                    MacAddress = _productionConfigNode.MacAddress.ToString()
+                    MacAddress = _macAddressConfigNode.MacAddress.ToString()
                 };
             }
             set
             {
                 // The value is parsed with MacAddress.Parse, so a string it cannot parse is not
                 // stored.
-                _productionConfigNode.MacAddress = MacAddress.Parse(value.MacAddress);
+                _macAddressConfigNode.MacAddress = MacAddress.Parse(value.MacAddress);
             }
         }
 
 
         public EnmvProductionControllerSelector() : base("ЭНМВ", "") 
         {
-            _productionConfigNode = new EnmvMacAddressConfigNode();
+            _macAddressConfigNode = new EnmvMacAddressConfigNode();
             // Starts from an empty MAC address string, so MacAddress.Parse must accept an empty
             // value.
             Configuration = new EnmvPersistentConfiguration()
@@ -57,8 +57,8 @@ namespace Belvovex.Devices.Production.Enmv
 
             // Both controllers receive the same node, so a value read over one connection is
             // visible to the other.
-            EnmvMacAddressController macAddressController = new EnmvMacAddressController(usbSelector, _productionConfigNode);
-            EnmvMacAddressSerialController macAddressSerialController = new EnmvMacAddressSerialController(serialSelector, _productionConfigNode);
+            EnmvMacAddressController macAddressController = new EnmvMacAddressController(usbSelector, _macAddressConfigNode);
+            EnmvMacAddressSerialController macAddressSerialController = new EnmvMacAddressSerialController(serialSelector, _macAddressConfigNode);
 
 
             AddOption(new ProductionControllerSelector("USB", macAddressController));
@@ -89,7 +89,7 @@ namespace Belvovex.Devices.Production.Enmv
             if (disposing)
             {
                 // Disposes the shared node, which belongs to this selector.
-                _productionConfigNode.Dispose();
+                _macAddressConfigNode.Dispose();
             }
         }
 
