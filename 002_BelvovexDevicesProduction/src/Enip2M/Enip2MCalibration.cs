@@ -38,7 +38,7 @@ namespace Belvovex.Devices.Production.Enip2M
             }
         }
         /// <summary>
-        /// Записывает данные калибровки в поток равыводаер
+        /// Записывает данные калибровки в поток вывода.
         /// </summary>
         /// <param name="writer">Поток для записи</param>
         private void Write(ByteWriter writer)

@@ -72,7 +72,7 @@ namespace Belvovex.Devices.Production.Enip2M
             DeviceType = reader.ReadUInt16();
         }
         /// <summary>
-        /// Записывает данные конфигурации в поток равыводаер
+        /// Записывает данные конфигурации в поток вывода.
         /// </summary>
         /// <param name="writer">Поток для записи</param>
         private void Write(ByteWriter writer)
